@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Platform : MonoBehaviour
+{
+	
+	public void Update(){
+		
+
+	}
+}

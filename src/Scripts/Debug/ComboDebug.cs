@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ComboDebug : MonoBehaviour
+{
+  public bool debug;
+  public Transform taco;
+  public ComboDebug()
+  {
+  }
+
+  public virtual void Update()
+  {
+    if (debug && Input.GetKeyDown("t"))
+      UnityEngine.Object.Instantiate((UnityEngine.Object) this.taco, ((Component) this).transform.position, ((Component) this).transform.localRotation);
+  }
+
+  public virtual void Main()
+  {
+  }
+}

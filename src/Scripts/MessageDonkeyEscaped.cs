@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageDonkeyEscaped : Message
+{
+	public MessageDonkeyEscaped() : base("gameplay")
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageTimeReset : Message
+{
+	public MessageTimeReset() : base("time")
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageTimeRewind : Message
+{
+	public MessageTimeRewind() : base("time")
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageTimerFinished : Message
+{
+	public MessageTimerFinished() : base("gameplay")
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Boo.Lang;
+
+[System.Serializable]
+public class ScoreAmount
+{
+	public string scoreType;
+	public int amount = 100;
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MenuItemOptionsCredits : MonoBehaviour {
+	public void  OnMouseDown (){
+		TitleSceneManager.use.GoToOptions();
+	}
+
+    public void OnMouseOver ()
+    {
+		renderer.material.mainTexture = TitleSceneManager.use.rollOverMenuItemTexture;
+        
+    }
+	
+    public void OnMouseExit ()
+    {
+		renderer.material.mainTexture = TitleSceneManager.use.normalMenuItemTexture;
+    }
+	
+	public void  OnDisable (){
+		renderer.material.mainTexture = TitleSceneManager.use.normalMenuItemTexture;
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public enum LoginStates
+{
+    Loading,
+    Login,
+    NewAccount,
+    RecoverPassword,
+    NagGuest,
+    Nothing
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum ShaderModels
+{
+    Dinosaur,
+    ShaderModel1,
+    ShaderModel2,
+    ShaderModel3
+}

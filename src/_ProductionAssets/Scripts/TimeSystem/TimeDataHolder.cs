@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class TimeDataHolder
+{
+	public ArrayList trackingData = new ArrayList();
+	public Transform prefab;
+	
+	public TimeDataHolder(ArrayList track, Transform pre)
+	{
+		trackingData = track;
+		prefab = pre;
+	}
+}

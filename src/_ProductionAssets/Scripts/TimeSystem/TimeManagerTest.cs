@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TimeManagerTest : MonoBehaviour
+{
+	public void Awake()
+	{
+		
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class WaterSurface : MonoBehaviour {
+	
+	public WaterSurface(){}
+
+	public void Start(){}
+	
+	public void Main(){}
+
+}

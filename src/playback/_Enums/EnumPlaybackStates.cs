@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public enum EnumPlaybackStates
+{
+    pause,
+    forward,
+    reverse
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum EnumRecordType
+{
+    Int,
+    Float,
+    Time,
+    Distance
+}

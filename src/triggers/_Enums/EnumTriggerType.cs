@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum EnumTriggerTypes
+{
+    Unset,
+    Cannon,
+    Stairs,
+    Bridge,
+    Door
+}

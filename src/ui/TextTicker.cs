@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public enum TextTickerAnchor
+{
+    TopLeft,
+    TopCenter,
+    TopRight,
+    BottomLeft,
+    BottomCenter,
+    BottomRight
+}

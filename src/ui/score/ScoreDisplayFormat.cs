@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum ScoreDisplayFormat
+{
+    Default,
+    Commas,
+    Money,
+    Time,
+    Percent
+}
