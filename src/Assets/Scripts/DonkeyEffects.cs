@@ -17,7 +17,7 @@ public class DonkeyEffects : MonoBehaviour {
 	public ParticleEmitter skidDustPrefab; // # # Skid
 	public ParticleEmitter stopDustPrefab;
 	
-	public GameObject waterDustPrefab; // # Trail
+	public ParticleEmitter waterDustPrefab; // # Trail
 	ParticleEmitter waterDust;
 	
 	// SKID DRIFT/WATER EFFECTS

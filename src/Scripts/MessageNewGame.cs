@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageNewGame : Message
+{
+	public MessageNewGame() : base("game")
+	{
+	}
+}

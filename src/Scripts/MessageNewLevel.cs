@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageNewLevel : Message
+{
+	public MessageNewLevel() : base("game")
+	{
+	}
+}

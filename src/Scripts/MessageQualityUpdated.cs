@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MessageQualityUpdated : Message
+{
+	public MessageQualityUpdated() : base("quality")
+	{
+	}
+}
