@@ -121,6 +121,7 @@ namespace UnityEngine
 			}
 			Time.deltaTime = frameDelta;
 			Each("Update");
+			WWW.WaitAll(); // loopback answers arrive within the frame: runs repeat whatever the machine's speed
 			Resume(c => !(c.waitFor is WaitForFixedUpdate) && !(c.waitFor is WaitForEndOfFrame) && Ready(c));
 			Animation.Tick(Time.deltaTime);
 			Each("LateUpdate");
@@ -324,19 +325,25 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(CopyValue(item, type.GetGenericArguments()[0], map, depth));
 				return copy;
 			}
-			if (!Serializable(type) || depth > 7) return null;
+			if (depth > 7) return null;
 			object made = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
 			CopyFields(v, made, map, depth + 1);
 			return made;
 		}
 
-		static bool Serializable(Type t) { return t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t) && !(t == typeof(ArrayList)); }
+		static bool Copyable(Type t)
+		{
+			if (t.IsArray) return Copyable(t.GetElementType());
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
+			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || Serializable(t);
+		}
+		static bool Serializable(Type t) { return t.IsClass && !t.IsAbstract && t.IsSerializable && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t); }
 
 		static IEnumerable<FieldInfo> SerializedFields(Type type)
 		{
 			for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly) yield return f;
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && Copyable(f.FieldType)) yield return f;
 		}
 
 		// AddComponent fills null [Serializable] class fields and null arrays, as the inspector would.

@@ -32,7 +32,6 @@ namespace UnityEngine
         public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetButton(string name) => held.Contains("b:" + name);
         public static bool GetButtonDown(string name) => down.Contains("b:" + name);
-        public static bool GetButtonUp(string name) => up.Contains("b:" + name);
         public static bool GetKey(string name) => held.Contains("k:" + name);
         public static bool GetKeyDown(string name) => down.Contains("k:" + name);
         public static bool GetMouseButton(int b) => held.Contains("m:" + b);
@@ -86,12 +85,6 @@ namespace UnityEngine
         public static implicit operator GUIStyle(string name) => new GUIStyle { name = name };
     }
 
-    public class GUIContent
-    {
-        public string text;
-        public GUIContent(string text) { this.text = text; }
-    }
-
     public class GUISkin : Object { }
 
     public sealed class GUILayoutOption { }
@@ -105,7 +98,6 @@ namespace UnityEngine
         public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
         public static Matrix4x4 matrix = Matrix4x4.identity;
         public static int depth;
-        public static bool enabled = true;
         public static GUISkin skin { get => skinSet ?? (defaultSkin ??= new GUISkin()); set => skinSet = value; }
 
         public static void Press(string text) { pressed.Add(text); }
@@ -114,16 +106,13 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             lastShown = shown; shown = new List<string>();
-            color = contentColor = backgroundColor = Color.white; matrix = Matrix4x4.identity; skinSet = null; depth = 0; enabled = true;
+            color = contentColor = backgroundColor = Color.white; matrix = Matrix4x4.identity; skinSet = null; depth = 0;
         }
         internal static void EndFrame() { pressed.Clear(); }
 
         public static void Label(Rect r, string text) { Show(text); }
         public static void Label(Rect r, string text, GUIStyle style) { Show(text); }
-        public static void Box(Rect r, string text) { Show(text); }
         public static bool Button(Rect r, string text) => Clicked(text);
-        public static bool Button(Rect r, string text, GUIStyle style) => Clicked(text);
-        public static bool Button(Rect r, GUIContent c) => Clicked(c.text);
         public static Rect Window(int id, Rect r, WindowFunction f, string title) { Show(title); f(id); return r; }
     }
 
@@ -132,11 +121,7 @@ namespace UnityEngine
         public static void Label(string text, params GUILayoutOption[] o) { GUI.Show(text); }
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) { GUI.Show(text); }
         public static void Label(Texture image, params GUILayoutOption[] o) { }
-        public static void Box(string text, params GUILayoutOption[] o) { GUI.Show(text); }
         public static bool Button(string text, params GUILayoutOption[] o) => GUI.Clicked(text);
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Clicked(text);
-        public static bool Button(GUIContent c, params GUILayoutOption[] o) => GUI.Clicked(c.text);
-        public static void BeginArea(Rect r) { }
         public static void BeginArea(Rect r, string title, GUIStyle style) { GUI.Show(title); }
         public static void EndArea() { }
         public static void BeginHorizontal(params GUILayoutOption[] o) { }

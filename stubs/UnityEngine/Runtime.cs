@@ -47,7 +47,6 @@ namespace UnityScript.Lang
     public class Array : IEnumerable
     {
         readonly List<object> items = new List<object>();
-        public Array() { }
         public Array(IEnumerable e) { foreach (object o in e) items.Add(o); }
         public int length => items.Count;
         public object this[int i] { get => items[i]; set => items[i] = value; }

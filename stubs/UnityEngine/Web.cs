@@ -55,6 +55,6 @@ namespace UnityEngine
         public Texture2D texture => new Texture2D(0, 0);
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
         public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
-        public static bool WaitAll(int milliseconds = 10000) => SpinWait.SpinUntil(() => busy == 0, milliseconds);
+        internal static bool WaitAll(int milliseconds = 10000) => SpinWait.SpinUntil(() => busy == 0, milliseconds);
     }
 }

@@ -1,0 +1,1 @@
+public static class GameLevel { public static void Build() { } }
