@@ -9,14 +9,13 @@ using UnityEngine;
 public static class Program
 {
 	const float Frame = 1f / 60f;
-	const string DefaultRun = "1:click=Play 9:Vertical=1 10.5:Jump 12.2:Vertical=0 12.4:Kick 13:Kick 13.6:Kick 14.2:Kick 15:Vertical=1 "
-		+ "18:Horizontal=1 19:Horizontal=0 20:Jump 22:Vertical=0 24:Horizontal=-1 25.5:Horizontal=0 26:Vertical=1 28.5:Vertical=0 "
-		+ "31.5:Reset 34:Vertical=1 36:Kick 37:Jump 39:Vertical=0 41:Horizontal=1 42:Horizontal=0 43:Vertical=1 46:Jump 48:Vertical=0 "
-		+ "50:Kick 52:Vertical=-1 55:Vertical=0 56:Horizontal=-1 57:Horizontal=0 58:Vertical=1 61:Jump 63:Vertical=0";
+	const string DefaultRun = "1:click=Play 9:Vertical=1 11:Kick 11.6:Kick 12.3:Jump 15:Vertical=0 15.5:Horizontal=1 16.2:Horizontal=0 "
+		+ "16.5:Vertical=1 18:Jump 20:Vertical=0 22:Horizontal=-1 23:Horizontal=0 31.5:Reset 34:Vertical=1 36:Kick 36.6:Kick 37.3:Jump "
+		+ "40:Vertical=0 41:Horizontal=-1 42:Horizontal=0 42.5:Vertical=1 45:Jump 47:Vertical=0 50:Vertical=-1 53:Vertical=0 "
+		+ "54:Horizontal=1 55:Horizontal=0 55.5:Vertical=1 57:Jump 58:Vertical=0";
 
 	public static int Main(string[] args)
 	{
-		Console.SetOut(new Stamp());
 		using PortalServer portal = new PortalServer();
 		portal.AddPlayer("d0nk3yh4sh", "Pancho");
 		Application.platform = RuntimePlatform.WindowsWebPlayer;
@@ -30,7 +29,6 @@ public static class Program
 		List<string> last = new List<string>();
 		for (int frame = 1; frame <= end && !Engine.quit; frame++)
 		{
-			WWW.WaitAll();
 			foreach (KeyValuePair<int, Action> input in inputs.Where(i => i.Key == frame)) input.Value();
 			Engine.Step(Frame);
 			foreach (string text in GUI.shown.Distinct().Where(t => !last.Contains(t))) Console.WriteLine("GUI: " + text);
@@ -68,5 +66,3 @@ public static class Program
 		Input.SetMouseButton(0, true);
 	}
 }
-
-class Stamp : System.IO.TextWriter { System.IO.TextWriter o = Console.Out; public override System.Text.Encoding Encoding => o.Encoding; public override void WriteLine(string s) { o.WriteLine(Time.realtimeSinceStartup.ToString("0.00") + " " + s); } }

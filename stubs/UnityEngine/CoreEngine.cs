@@ -127,7 +127,7 @@ namespace UnityEngine
 			Each("LateUpdate");
 			Camera.current = Camera.main;
 			foreach (Renderer r in Live<Renderer>())
-				if (r.enabled) foreach (MonoBehaviour b in r.gameObject.components.OfType<MonoBehaviour>().ToList()) if (b.isEnabled) Call(b, "OnWillRenderObject");
+				if (r.enabled) foreach (MonoBehaviour b in r.gameObject.components.OfType<MonoBehaviour>().ToList()) if (b.isEnabled && b.started) Call(b, "OnWillRenderObject");
 			Pick();
 			GUI.BeginFrame();
 			Each("OnGUI");
