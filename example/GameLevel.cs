@@ -68,6 +68,12 @@ public static class GameLevel
 		g.AddComponent<Renderer>();
 		return g.AddComponent<TextMesh>();
 	}
+	static CharacterController Body(GameObject g, float height, float centerY)
+	{
+		CharacterController c = g.AddComponent<CharacterController>();
+		c.radius = 0.5f; c.height = height; c.center = new Vector3(0, centerY, 0);
+		return c;
+	}
 	static AudioClip Clip(string name, float length) { return new AudioClip { name = name, length = length }; }
 	static ParticleEmitter Particles(string name, float life, Transform parent = null)
 	{
@@ -184,8 +190,7 @@ public static class GameLevel
 
 		// The donkey and its replay
 		GameObject d = Go("Donkey", Vector3.zero, null, "Donkey");
-		CharacterController cc = d.AddComponent<CharacterController>();
-		cc.radius = 0.5f; cc.height = 1.6f; cc.center = new Vector3(0, 0.8f, 0);
+		CharacterController cc = Body(d, 1.6f, 0.8f);
 		Animation anim = Model(d.transform);
 		Donkey donkey = d.AddComponent<Donkey>();
 		donkey.input = d.AddComponent<DonkeyInput>();
@@ -212,8 +217,7 @@ public static class GameLevel
 		donkeyPrefab = d.transform;
 
 		GameObject r = Go("DonkeyReplay", Vector3.zero, null, "DonkeyReplay");
-		CharacterController rcc = r.AddComponent<CharacterController>();
-		rcc.radius = 0.5f; rcc.height = 1.6f; rcc.center = new Vector3(0, 0.8f, 0);
+		Body(r, 1.6f, 0.8f);
 		replayPrefab = r.AddComponent<PlaybackPlayer>();
 		replayPrefab.animationC = Model(r.transform);
 		DonkeyActions ra = r.AddComponent<DonkeyActions>();
@@ -221,15 +225,15 @@ public static class GameLevel
 
 		// Raptor, hints, ticker text, timeline icons
 		GameObject rp = Go("Raptor", Vector3.zero);
-		rp.AddComponent<CharacterController>().height = 2f;
+		Body(rp, 2f, 0);
 		Animation walk = Go("Root", Vector3.zero, rp.transform).AddComponent<Animation>();
 		walk.AddClip(walk.clip = new AnimationClip { name = "walk", length = 1f, wrapMode = WrapMode.Loop }, "walk");
 		RaptorController raptor = rp.AddComponent<RaptorController>();
 		raptor.animationRoot = walk;
 		rp.AddComponent<Killable>().kickType = "raptor";
-		foreach (KeyValuePair<string, Vector3> p in new Dictionary<string, Vector3> { { "Body", Vector3.zero }, { "Head", new Vector3(0, 0.6f, 0.9f) } })
+		foreach (Vector3 p in new[] { Vector3.zero, new Vector3(0, 0.6f, 0.9f) })
 		{
-			GameObject piece = Go(p.Key, p.Value, walk.transform);
+			GameObject piece = Go(p == Vector3.zero ? "Body" : "Head", p, walk.transform);
 			Box(piece, new Vector3(0.6f, 0.6f, 1f), Vector3.zero);
 			piece.AddComponent<Rigidbody>();
 		}

@@ -90,10 +90,10 @@ namespace UnityEngine
 		{
 			int index = levels.FindIndex(l => l.Key == name);
 			foreach (GameObject g in objects.Where(o => o.transform.parent == null && !o.transform.root.gameObject.keep).ToList()) DestroyNow(g);
+			Console.WriteLine("LEVEL: " + name);
 			Build(levels[index].Value);
 			Application.loadedLevel = index;
 			Application.loadedLevelName = name;
-			Console.WriteLine("LEVEL: " + name);
 			foreach (MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "OnLevelWasLoaded", index);
 		}
 
@@ -108,8 +108,7 @@ namespace UnityEngine
 			Time.realtimeSinceStartup += frameSeconds;
 			Time.deltaTime = frameSeconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (Behaviour b in Live<Behaviour>())
-				if (!b.started && b.isEnabled) { b.started = true; Call(b, "Start"); }
+			Starts();
 			float frameDelta = Time.deltaTime;
 			while (Time.timeScale > 0f && fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
 			{
@@ -125,6 +124,8 @@ namespace UnityEngine
 			Resume(c => !(c.waitFor is WaitForFixedUpdate) && !(c.waitFor is WaitForEndOfFrame) && Ready(c));
 			Animation.Tick(Time.deltaTime);
 			Each("LateUpdate");
+			DueDestroys();
+			Starts();
 			Camera.current = Camera.main;
 			foreach (Renderer r in Live<Renderer>())
 				if (r.enabled) foreach (MonoBehaviour b in r.gameObject.components.OfType<MonoBehaviour>().ToList()) if (b.isEnabled && b.started) Call(b, "OnWillRenderObject");
@@ -133,8 +134,7 @@ namespace UnityEngine
 			Each("OnGUI");
 			GUI.EndFrame();
 			Resume(c => c.waitFor is WaitForEndOfFrame);
-			foreach (KeyValuePair<Object, float> d in destroys.ToList())
-				if (d.Value <= Time.time) { destroys.Remove(d); DestroyNow(d.Key); }
+			DueDestroys();
 			Input.EndFrame();
 			if (pendingLevel != null) { string name = pendingLevel; pendingLevel = null; LoadLevel(name); }
 		}
@@ -152,8 +152,22 @@ namespace UnityEngine
 			if (Input.GetMouseButtonDown(0)) over.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
 		}
 
+		// Start comes before a behaviour's first FixedUpdate, Update, LateUpdate, render or OnGUI call.
+		static void Starts()
+		{
+			foreach (Behaviour b in Live<Behaviour>())
+				if (!b.started && b.isEnabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
+		}
+
+		static void DueDestroys()
+		{
+			foreach (KeyValuePair<Object, float> d in destroys.ToList())
+				if (d.Value <= Time.time) { destroys.Remove(d); DestroyNow(d.Key); }
+		}
+
 		static void Each(string message)
 		{
+			Starts();
 			foreach (Behaviour b in Live<Behaviour>()) if (b.isEnabled && !b.destroyed && b.gameObject.active) Call(b, message);
 		}
 
