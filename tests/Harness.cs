@@ -16,6 +16,7 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		Engine.Reset();
+		UnityEngine.Random.seed = 1;
 		EvvivanCookies.data.Clear();
 		EvvivanCookies.dataOK = true;
 		GameOver.timerFinished = GameOver.isGameOver = false;

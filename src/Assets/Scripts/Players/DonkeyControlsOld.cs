@@ -188,6 +188,7 @@ public class DonkeyControlsOld : MonoBehaviour
 
 		if(frameMove.y < terminalVelocity * -1)
 			frameMove.y = terminalVelocity * -1;
+		controller.Move(frameMove * Time.deltaTime);
 			
 		if(activePlatform != null)
 			lastPlatformPosition = activePlatform.position;
