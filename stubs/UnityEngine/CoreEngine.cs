@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		public static float time, deltaTime, timeScale = 1f, realtimeSinceStartup;
 		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount;
+		internal static int frameCount;
 	}
 
 	public static class Application
@@ -29,9 +29,7 @@ namespace UnityEngine
 			if (!Engine.levels.Any(l => l.Key == name)) return 0f;
 			return Engine.streamProgress.TryGetValue(name, out float p) ? p : 1f;
 		}
-		public static float GetStreamProgressForLevel(int index) { return GetStreamProgressForLevel(Engine.levels[index].Key); }
 		public static bool CanStreamedLevelBeLoaded(string name) { return GetStreamProgressForLevel(name) >= 1f; }
-		public static bool CanStreamedLevelBeLoaded(int index) { return CanStreamedLevelBeLoaded(Engine.levels[index].Key); }
 		public static void Quit() { Engine.quit = true; }
 		public static void ExternalCall(string function, params object[] args)
 		{

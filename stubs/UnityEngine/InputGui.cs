@@ -32,9 +32,7 @@ namespace UnityEngine
         public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetButton(string name) => held.Contains("b:" + name);
         public static bool GetButtonDown(string name) => down.Contains("b:" + name);
-        public static bool GetKey(string name) => held.Contains("k:" + name);
         public static bool GetKeyDown(string name) => down.Contains("k:" + name);
-        public static bool GetMouseButton(int b) => held.Contains("m:" + b);
         public static bool GetMouseButtonDown(int b) => down.Contains("m:" + b);
         public static bool GetMouseButtonUp(int b) => up.Contains("m:" + b);
 
@@ -95,7 +93,7 @@ namespace UnityEngine
         public static List<string> shown = new List<string>(), lastShown = new List<string>();
         static readonly HashSet<string> pressed = new HashSet<string>();
         static GUISkin skinSet, defaultSkin;
-        public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
+        public static Color color = Color.white;
         public static Matrix4x4 matrix = Matrix4x4.identity;
         public static int depth;
         public static GUISkin skin { get => skinSet ?? (defaultSkin ??= new GUISkin()); set => skinSet = value; }
@@ -106,7 +104,7 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             lastShown = shown; shown = new List<string>();
-            color = contentColor = backgroundColor = Color.white; matrix = Matrix4x4.identity; skinSet = null; depth = 0;
+            color = Color.white; matrix = Matrix4x4.identity; skinSet = null; depth = 0;
         }
         internal static void EndFrame() { pressed.Clear(); }
 

@@ -50,10 +50,8 @@ namespace UnityEngine
         }
 
         public bool isDone => task.IsCompleted;
-        public float progress => isDone ? 1 : 0;
         public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);
         public Texture2D texture => new Texture2D(0, 0);
-        public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
         public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
         internal static bool WaitAll(int milliseconds = 10000) => SpinWait.SpinUntil(() => busy == 0, milliseconds);
     }
