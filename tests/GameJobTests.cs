@@ -5,35 +5,11 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 1-8 in the example's game level: input through the stand-in, the game's own result checked.
-public class GameJobTests : GameTest, IDisposable
+public class GameJobTests : GameTest
 {
-	readonly List<string> sounds = new List<string>();
-	readonly Action<AudioSource> heard;
-
 	public GameJobTests()
 	{
-		heard = a => sounds.Add(a.clip.name);
-		AudioSource.played += heard;
 		StartGame(Levels.game);
-	}
-
-	public void Dispose() { AudioSource.played -= heard; }
-
-	static Transform Donkey { get { return global::Donkey.use.transform; } }
-
-	static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Engine.Step();
-		Input.SetButton(button, false);
-		Engine.Step();
-	}
-
-	// Puts the donkey (as the spawner does at a reset) at a spot facing +Z.
-	static void Place(float x, float z)
-	{
-		Donkey.position = new Vector3(x, 0, z);
-		Engine.Run(0.3f);
 	}
 
 	static List<DataScoreEvent> Scored(string type)

@@ -6,35 +6,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 9-17: 9-15 in the example's game level, 16-17 in the smallest levels that hold their parts; then the end of a game.
-public class GameJobTests2 : GameTest, IDisposable
+public class GameJobTests2 : GameTest
 {
-	readonly List<string> sounds = new List<string>();
-	readonly Action<AudioSource> heard;
-
-	public GameJobTests2()
-	{
-		heard = a => sounds.Add(a.clip.name);
-		AudioSource.played += heard;
-	}
-
-	public void Dispose() { AudioSource.played -= heard; }
-
-	static Transform Donkey { get { return global::Donkey.use.transform; } }
-
-	static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Engine.Step();
-		Input.SetButton(button, false);
-		Engine.Step();
-	}
-
-	static void Place(float x, float z)
-	{
-		Donkey.position = new Vector3(x, 0, z);
-		Engine.Run(0.3f);
-	}
-
 	static void Walk(float seconds)
 	{
 		Input.SetAxis("Vertical", 1);
