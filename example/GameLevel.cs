@@ -4,27 +4,12 @@ using UnityEngine;
 // The game level (Global.levelGame) built in code: the donkey starts at the origin facing +Z, food and a crate lie ahead on +Z.
 public static class GameLevel
 {
-	public static GameObject ground, river, crate, ball, door, bridge, projectorZone;
+	public static GameObject crate, ball, door;
 	public static GameObject[] fences, compoundFences;
 	public static Collectable[] tacos;
-	public static Collectable burrito, milkshake, tacoPrefab, burritoPrefab, milkshakePrefab;
-	public static Transform donkeyPrefab;
-	public static PlaybackPlayer replayPrefab;
-	public static DonkeySpawner spawner;
 	public static SpawnPoint[] spawnPoints;
-	public static SpawnPointChanger spawnChanger;
-	public static SwitchTriggerStay switchTrigger, bridgeTrigger, cannonTrigger;
 	public static SwitchTriggerReadout readout;
-	public static SwitchTriggerEnter gateButton;
-	public static SwitchedLauncher launcher;
-	public static ShippingCompoundFences compound;
-	public static EscapeCompoundTrigger escape;
-	public static RaptorManager raptors;
 	public static Camera mainCamera;
-	public static ComboDebug comboDebug;
-	public static SoundPlayer soundPlayer;
-	public static TextTicker ticker;
-	public static GameplayHints hints;
 
 	static readonly string[] donkeyClips = { "idle", "run", "jump-ascent", "jump-descent", "jump-flailingDescent", "jump-landing",
 		"jump-hardLanding", "jump-takeoff", "kick", "kick-runningLeft", "kick-runningRight", "run-skid" };
@@ -175,9 +160,8 @@ public static class GameLevel
 		// Prefabs (assets: copied into the scene by Instantiate only)
 		asset = true;
 		GameObject collectEffect = Particles("CollectEffect", 1f).gameObject;
-		tacoPrefab = Food("taco", Vector3.zero, false, collectEffect);
-		burritoPrefab = Food("burrito", Vector3.zero, false, collectEffect);
-		milkshakePrefab = Food("milkshake", Vector3.zero, false, collectEffect);
+		Collectable tacoPrefab = Food("taco", Vector3.zero, false, collectEffect);
+		Collectable burritoPrefab = Food("burrito", Vector3.zero, false, collectEffect);
 		GameObject crateBroken = Broken("CrateBroken", 1f, new Vector3(4, 3, 1), new Vector3(-4, 3, 1), new Vector3(4, 2, -1), new Vector3(-4, 2, -1));
 		GameObject fenceBroken = Broken("FenceBroken", 10f, new Vector3(1, 2, 0.5f), new Vector3(-1, 2, 0.5f));
 		GameObject fenceDust = Particles("FenceDust", 1f).gameObject;
@@ -214,11 +198,11 @@ public static class GameLevel
 		Box(shade, new Vector3(0.6f, 0.6f, 0.6f), new Vector3(0, 0.3f, 0), true);
 		shade.AddComponent<Rigidbody>().isKinematic = true;
 		shade.AddComponent<ProjectorTrigger>().projector = shade.AddComponent<Projector>();
-		donkeyPrefab = d.transform;
+		Transform donkeyPrefab = d.transform;
 
 		GameObject r = Go("DonkeyReplay", Vector3.zero, null, "DonkeyReplay");
 		Body(r, 1.6f, 0.8f);
-		replayPrefab = r.AddComponent<PlaybackPlayer>();
+		PlaybackPlayer replayPrefab = r.AddComponent<PlaybackPlayer>();
 		replayPrefab.animationC = Model(r.transform);
 		DonkeyActions ra = r.AddComponent<DonkeyActions>();
 		ra.offset = new Vector3(0, 0.8f, 0); ra.layerMask = kickMask;
@@ -254,17 +238,17 @@ public static class GameLevel
 		asset = false;
 
 		// Ground, walls, water, shade zone
-		ground = Solid("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
+		GameObject ground = Solid("Ground", new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
 		ground.tag = "Ground";
 		ground.layer = terrain;
 		foreach (Vector3 w in new[] { new Vector3(60, 0, 0), new Vector3(-60, 0, 0), new Vector3(0, 0, 60), new Vector3(0, 0, -60) })
 			Solid("Wall", w + Vector3.up * 2, w.x != 0 ? new Vector3(1, 4, 120) : new Vector3(120, 4, 1));
-		river = Solid("River", new Vector3(-10, -0.4995f, 10), new Vector3(4, 1, 20));
+		GameObject river = Solid("River", new Vector3(-10, -0.4995f, 10), new Vector3(4, 1, 20));
 		river.layer = terrain;
 		river.renderer.material = new Material { name = "Water" };
 		river.AddComponent<WaterSurface>();
 		river.AddComponent<UVScroller>().scrollVector = new Vector2(0.1f, 0);
-		projectorZone = Zone("ShadeZone", new Vector3(0, 0, 6), new Vector3(12, 4, 16), "ProjectorTrigger");
+		Zone("ShadeZone", new Vector3(0, 0, 6), new Vector3(12, 4, 16), "ProjectorTrigger");
 
 		// Spawn points under the spawner, and a changer that moves the second one
 		GameObject sp = Go("DonkeySpawner", Vector3.zero);
@@ -280,10 +264,10 @@ public static class GameLevel
 			s.colorActive = new Color(0.3f, 1, 0.3f, 0.5f); s.colorInactive = new Color(1, 1, 1, 0.2f);
 			s.activationEffect = spawnEffect;
 		}
-		spawner = sp.AddComponent<DonkeySpawner>();
+		DonkeySpawner spawner = sp.AddComponent<DonkeySpawner>();
 		spawner.donkeyPrefab = donkeyPrefab;
 		spawner.initialSpawnPoint = spawnPoints[0];
-		spawnChanger = Zone("SpawnMover", new Vector3(12, 0, 20), new Vector3(2, 2, 2)).AddComponent<SpawnPointChanger>();
+		SpawnPointChanger spawnChanger = Zone("SpawnMover", new Vector3(12, 0, 20), new Vector3(2, 2, 2)).AddComponent<SpawnPointChanger>();
 		spawnChanger.spawnPoint = spawnPoints[1].transform;
 		spawnChanger.newSpawnLocation = Go("SpawnPoint2 Moved", new Vector3(12, 0, 26)).transform;
 
@@ -300,8 +284,8 @@ public static class GameLevel
 		// Food ahead on +Z, a crate that throws food, a ball, fences
 		tacos = new[] { Food("taco", new Vector3(0, 0.6f, 3), true, collectEffect), Food("taco", new Vector3(0, 0.6f, 4.5f), true, collectEffect),
 			Food("taco", new Vector3(0, 0.6f, 6), true, collectEffect), Food("taco", new Vector3(6, 0.6f, 11), true, collectEffect) };
-		burrito = Food("burrito", new Vector3(0, 0.6f, 13), true, collectEffect);
-		milkshake = Food("milkshake", new Vector3(0, 0.6f, 16), true, collectEffect);
+		Food("burrito", new Vector3(0, 0.6f, 13), true, collectEffect);
+		Food("milkshake", new Vector3(0, 0.6f, 16), true, collectEffect);
 		crate = Solid("Crate", new Vector3(0, 0.5f, 9), Vector3.one);
 		crate.AddComponent<Rigidbody>().mass = 5f;
 		crate.AddComponent<Kickable>().kickType = "crate";
@@ -320,44 +304,44 @@ public static class GameLevel
 		ball.AddComponent<Resettable>();
 		fences = new[] { Fence("Fence", new Vector3(3, 0.75f, 6), null, 20f, true, fenceBroken, fenceDust),
 			Fence("Fence", new Vector3(-3, 0.75f, 6), null, 20f, true, fenceBroken, fenceDust) };
-		comboDebug = Go("ComboDebug", new Vector3(1.5f, 0.6f, 2)).AddComponent<ComboDebug>();
+		ComboDebug comboDebug = Go("ComboDebug", new Vector3(1.5f, 0.6f, 2)).AddComponent<ComboDebug>();
 		comboDebug.debug = true;
 		comboDebug.taco = tacoPrefab.transform;
 
 		// Switches: a door (and a button that toggles it), a two-donkey bridge, a cannon pad
 		door = Door("Door", new Vector3(-8, 1.5f, 8), new Vector3(3, 3, 0.3f), Vector3.zero, new Vector3(-8, 4.5f, 8), Vector3.zero).gameObject;
-		switchTrigger = Switch("DoorSwitch", new Vector3(-5, 0, 4), 1, EnumTriggerTypes.Door, door);
+		SwitchTriggerStay switchTrigger = Switch("DoorSwitch", new Vector3(-5, 0, 4), 1, EnumTriggerTypes.Door, door);
 		readout = Readout("DoorReadout", switchTrigger, bulb);
-		gateButton = Zone("GateButton", new Vector3(-11, 0, 4), new Vector3(1.5f, 1, 1.5f)).AddComponent<SwitchTriggerEnter>();
+		SwitchTriggerEnter gateButton = Zone("GateButton", new Vector3(-11, 0, 4), new Vector3(1.5f, 1, 1.5f)).AddComponent<SwitchTriggerEnter>();
 		gateButton.targetObjects = new[] { door };
 		gateButton.oneShot = true;
-		bridge = Door("Bridge", new Vector3(-10, 0.1f, 22), new Vector3(4, 0.2f, 2), new Vector3(0, 0, 80), new Vector3(-10, 0.1f, 22), Vector3.zero).gameObject;
-		bridgeTrigger = Switch("BridgeSwitch", new Vector3(-5, 0, 12), 2, EnumTriggerTypes.Bridge, bridge);
+		GameObject bridge = Door("Bridge", new Vector3(-10, 0.1f, 22), new Vector3(4, 0.2f, 2), new Vector3(0, 0, 80), new Vector3(-10, 0.1f, 22), Vector3.zero).gameObject;
+		SwitchTriggerStay bridgeTrigger = Switch("BridgeSwitch", new Vector3(-5, 0, 12), 2, EnumTriggerTypes.Bridge, bridge);
 		Readout("BridgeReadout", bridgeTrigger, bulb);
 		GameObject cannon = Zone("Cannon", new Vector3(8, 0, 2), new Vector3(1.5f, 1, 1.5f));
 		cannon.transform.eulerAngles = new Vector3(0, -90, 0);
 		cannon.AddComponent<Renderer>();
-		launcher = cannon.AddComponent<SwitchedLauncher>();
+		SwitchedLauncher launcher = cannon.AddComponent<SwitchedLauncher>();
 		launcher.anim = Go("Barrel", Vector3.zero, cannon.transform).AddComponent<Animation>();
 		launcher.anim.AddClip(launcher.anim.clip = new AnimationClip { name = "fire", length = 0.5f }, "fire");
 		launcher.aimer = Go("Aimer", Vector3.zero, cannon.transform).transform;
 		launcher.aimer.rotation = Quaternion.Euler(30, 0, 0);
 		launcher.force = 0.6f;
-		cannonTrigger = launcher.trigger = cannon.AddComponent<SwitchTriggerStay>();
+		SwitchTriggerStay cannonTrigger = launcher.trigger = cannon.AddComponent<SwitchTriggerStay>();
 		cannonTrigger.repeatable = true; cannonTrigger.repeatTime = 2f;
 		cannonTrigger.triggerType = EnumTriggerTypes.Cannon;
 		cannonTrigger.targetObjects = new[] { cannon };
 
 		// Shipping compound: its fences and the escape trigger
-		compound = Go("Compound", new Vector3(-20, 0, 30)).AddComponent<ShippingCompoundFences>();
+		ShippingCompoundFences compound = Go("Compound", new Vector3(-20, 0, 30)).AddComponent<ShippingCompoundFences>();
 		compoundFences = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 			compoundFences[i] = Fence("CompoundFence", new Vector3(-2 + 2 * i, 0.75f, -3), compound.transform, 10f, false, fenceBroken, fenceDust);
 		foreach (GameObject f in compoundFences) f.transform.eulerAngles = new Vector3(0, 90, 0);
-		escape = Zone("CompoundEscape", new Vector3(-20, 0, 36), new Vector3(6, 2, 1)).AddComponent<EscapeCompoundTrigger>();
+		Zone("CompoundEscape", new Vector3(-20, 0, 36), new Vector3(6, 2, 1)).AddComponent<EscapeCompoundTrigger>();
 
 		// Raptors to the side, turned by TurnAround zones; a joint sign
-		raptors = Go("Raptors", Vector3.zero).AddComponent<RaptorManager>();
+		RaptorManager raptors = Go("Raptors", Vector3.zero).AddComponent<RaptorManager>();
 		raptors.raptorPrefab = raptor;
 		raptors.maxRaptors = 2;
 		GameObject area = Zone("RaptorArea", new Vector3(35, 0, 10), new Vector3(20, 4, 20));
@@ -370,7 +354,7 @@ public static class GameLevel
 		sign.AddComponent<SetConfigurableJointAnchor>().configJoint = sign.AddComponent<ConfigurableJoint>();
 
 		// Game systems
-		hints = Go("GameplayHints", Vector3.zero).AddComponent<GameplayHints>();
+		GameplayHints hints = Go("GameplayHints", Vector3.zero).AddComponent<GameplayHints>();
 		hints.hintTacos = hintTacos; hints.hintMovement = hintMovement; hints.hintKick = hintKick;
 		hints.hintTimeTravel = hintTimeTravel; hints.hintDonkeys = hintDonkeys;
 		GameObject pb = Go("Playback", Vector3.zero);
@@ -379,7 +363,7 @@ public static class GameLevel
 		GameObject sm = Go("ScoreManager", Vector3.zero);
 		sm.AddComponent<ScoreManager>().scoreAmounts = new[] { Amount("taco", 100), Amount("burrito", 250), Amount("milkshake", 500), Amount("crate", 200), Amount("fence", 150) };
 		GameObject gs = Go("GameSounds", Vector3.zero);
-		soundPlayer = gs.AddComponent<SoundPlayer>();
+		SoundPlayer soundPlayer = gs.AddComponent<SoundPlayer>();
 		List<SoundEvent> events = new List<SoundEvent>();
 		foreach (string n in sounds) events.Add(Sound(n, n.StartsWith("foot") ? 0.15f : n == "donkeyScream" ? 1.5f : 0.6f));
 		for (int i = 1; i <= 18; i++) events.Add(Sound("collect" + i, 0.5f));
@@ -426,7 +410,7 @@ public static class GameLevel
 		cd.comboTextKick = Text("ComboKick", new Vector3(0, 0.5f, 0), cd.transform);
 		cd.comboTextKill = Text("ComboKill", new Vector3(0, 1, 0), cd.transform);
 		GameObject tk = Go("TextTicker", new Vector3(0, 8, 0), hud);
-		ticker = tk.AddComponent<TextTicker>();
+		TextTicker ticker = tk.AddComponent<TextTicker>();
 		ticker.textEventPrefab = tickerText;
 		ticker.tickerAnchor = TextTickerAnchor.TopCenter;
 		tk.AddComponent<ComboTicker>();
