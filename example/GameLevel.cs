@@ -59,7 +59,6 @@ public static class GameLevel
 		c.radius = 0.5f; c.height = height; c.center = new Vector3(0, centerY, 0);
 		return c;
 	}
-	static AudioClip Clip(string name, float length) { return new AudioClip { name = name, length = length }; }
 	static ParticleEmitter Particles(string name, float life, Transform parent = null)
 	{
 		GameObject g = Go(name, Vector3.zero, parent);
@@ -371,10 +370,10 @@ public static class GameLevel
 		GameSounds sounder = gs.AddComponent<GameSounds>();
 		sounder.player = soundPlayer;
 		sounder.tickingAudioSource = Go("Ticking", Vector3.zero, gs.transform).AddComponent<AudioSource>();
-		sounder.tickingAudioSource.clip = Clip("ticking", 9f);
+		sounder.tickingAudioSource.clip = Levels.Clip("ticking", 9f);
 		GameObject music = Go("Music", Vector3.zero);
 		music.AddComponent<AudioSource>();
-		music.AddComponent<MusicManager>().song = new[] { Clip("song1", 120f), Clip("song2", 150f) };
+		music.AddComponent<MusicManager>().song = new[] { Levels.Clip("song1", 120f), Levels.Clip("song2", 150f) };
 		Go("ShadowSprites", Vector3.zero).AddComponent<SpriteManager>().gameObject.AddComponent<ShadowSpriteManager>();
 		Go("TimelineSprites", Vector3.zero).AddComponent<SpriteManager>().gameObject.AddComponent<TimelineSpriteManager>();
 
@@ -417,5 +416,5 @@ public static class GameLevel
 	}
 
 	static ScoreAmount Amount(string type, int amount) { return new ScoreAmount { scoreType = type, amount = amount }; }
-	static SoundEvent Sound(string name, float length) { return new SoundEvent { name = name, clips = new[] { Clip(name, length) } }; }
+	static SoundEvent Sound(string name, float length) { return new SoundEvent { name = name, clips = new[] { Levels.Clip(name, length) } }; }
 }

@@ -50,7 +50,7 @@ public static class Levels
 	}
 
 	// Title: a camera that moves between three pages of menu items (TextMeshes with colliders, clicked through the camera).
-	public static void BuildTitle()
+	static void BuildTitle()
 	{
 		Transform main = Target("Camera Main Menu", 0), howTo = Target("Camera How To", 12), options = Target("Camera Options", -12);
 		Cam(main.position);
@@ -88,7 +88,7 @@ public static class Levels
 		sounds.AddComponent<MenuSounds>().player = Sounds(sounds, "gameStart", "menuClicked", "menuSwish");
 	}
 
-	public static void BuildAnimatics()
+	static void BuildAnimatics()
 	{
 		Cam(new Vector3(0, 1, -10));
 		GameObject slide = Engine.Prefab("Slide");
@@ -106,7 +106,7 @@ public static class Levels
 		Music("AnimaticMusic", "animatic_music").AddComponent<AnimaticMusic>();
 	}
 
-	public static void BuildLoading()
+	static void BuildLoading()
 	{
 		Cam(new Vector3(0, 1, -10));
 		LoadingSceneManager loading = new GameObject("LoadingSceneManager").AddComponent<LoadingSceneManager>();
@@ -134,7 +134,7 @@ public static class Levels
 	public static AudioClip Clip(string name, float length = 1f) { return new AudioClip { name = name, length = length }; }
 
 	// A SoundPlayer whose events each play one blank clip named as the event.
-	public static SoundPlayer Sounds(GameObject g, params string[] events)
+	static SoundPlayer Sounds(GameObject g, params string[] events)
 	{
 		SoundPlayer player = g.AddComponent<SoundPlayer>();
 		player.sounds = events.Select(n => new SoundEvent { name = n, clips = new[] { Clip(n) } }).ToArray();
