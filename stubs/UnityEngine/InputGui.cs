@@ -90,12 +90,11 @@ namespace UnityEngine
     public static class GUI
     {
         public delegate void WindowFunction(int id);
-        public static List<string> shown = new List<string>(), lastShown = new List<string>();
+        public static List<string> shown = new List<string>();
         static readonly HashSet<string> pressed = new HashSet<string>();
         static GUISkin skinSet, defaultSkin;
         public static Color color = Color.white;
         public static Matrix4x4 matrix = Matrix4x4.identity;
-        public static int depth;
         public static GUISkin skin { get => skinSet ?? (defaultSkin ??= new GUISkin()); set => skinSet = value; }
 
         public static void Press(string text) { pressed.Add(text); }
@@ -103,8 +102,8 @@ namespace UnityEngine
         internal static bool Clicked(string text) { Show(text); return text != null && pressed.Contains(text); }
         internal static void BeginFrame()
         {
-            lastShown = shown; shown = new List<string>();
-            color = Color.white; matrix = Matrix4x4.identity; skinSet = null; depth = 0;
+            shown = new List<string>();
+            color = Color.white; matrix = Matrix4x4.identity; skinSet = null;
         }
         internal static void EndFrame() { pressed.Clear(); }
 
