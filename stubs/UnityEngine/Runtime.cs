@@ -48,8 +48,6 @@ namespace UnityScript.Lang
     {
         readonly List<object> items = new List<object>();
         public Array(IEnumerable e) { foreach (object o in e) items.Add(o); }
-        public int length => items.Count;
-        public object this[int i] { get => items[i]; set => items[i] = value; }
         public IEnumerator GetEnumerator() => items.GetEnumerator();
         public static implicit operator Array(System.Array a) => new Array(a);
     }
