@@ -325,7 +325,7 @@ public static class GameLevel
 		launcher.anim.AddClip(launcher.anim.clip = new AnimationClip { name = "fire", length = 0.5f }, "fire");
 		launcher.aimer = Go("Aimer", Vector3.zero, cannon.transform).transform;
 		launcher.aimer.rotation = Quaternion.Euler(30, 0, 0);
-		launcher.force = 0.6f;
+		launcher.force = 0.5f;
 		SwitchTriggerStay cannonTrigger = launcher.trigger = cannon.AddComponent<SwitchTriggerStay>();
 		cannonTrigger.repeatable = true; cannonTrigger.repeatTime = 2f;
 		cannonTrigger.triggerType = EnumTriggerTypes.Cannon;

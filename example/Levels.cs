@@ -112,7 +112,6 @@ public static class Levels
 		LoadingSceneManager loading = new GameObject("LoadingSceneManager").AddComponent<LoadingSceneManager>();
 		loading.sceneToLoad = Global.use.levelGame;
 		loading.loadingText = Item("Loading Message", 0, 1, "", false).GetComponent<TextMesh>();
-		LoadingBar("LoadingText", 0, 0);
 	}
 
 	// The named scene object that a click means: the one the main camera sees, else the first.

@@ -97,12 +97,13 @@ public class GameJobTests : GameTest
 		Input.SetAxis("Vertical", 0);
 		Assert.True(GameLevel.tacos[0] == null);
 		Press("Reset");
-		Engine.Run(0.5f);
+		Engine.Run(0.2f);
+		Assert.Contains(Engine.Live<AudioSource>(), a => a.clip.name == "resetWarp" && a.isPlaying);
+		Engine.Run(0.3f);
 		Assert.Single(Engine.Live<PlaybackPlayer>());
 		Vector3 spawn = GameLevel.spawnPoints[0].transform.position;
 		Assert.True(Vector3.Distance(Donkey.position, spawn) < 1.5f, "back at the spawn point: " + Donkey.position);
 		Assert.Contains(Engine.Live<Collectable>(), c => Vector3.Distance(c.transform.position, new Vector3(0, 0.6f, 3)) < 0.1f);
-		Assert.Contains("resetWarp", sounds);
 	}
 
 	[Fact]
@@ -143,5 +144,7 @@ public class GameJobTests : GameTest
 		Assert.True(global::Donkey.use.controls.isLaunched, "launched");
 		Assert.True(Donkey.position.y > 2, "thrown up: " + Donkey.position);
 		Assert.Contains("donkeyScream", sounds);
+		Engine.Run(4.5f);
+		Assert.True(Donkey.position.y < 0.1f && Donkey.position.z < 55, "landed inside the walls: " + Donkey.position);
 	}
 }

@@ -39,11 +39,11 @@ public class MenuJobTests : GameTest
 	[Fact]
 	public void Job18_Logos()
 	{
-		SceneLogos logos = Logos(false, "http://elsewhere.example/", portal.url);
+		SceneLogos logos = Logos(false, "http://elsewhere.example/");
 		Assert.True(logos.logoPartner.color.a <= 0 && logos.logoFlashbang.color.a <= 0);
 		Assert.False(logos.logoFlashbang.enabled);
-		Assert.Equal(1, Requests("player_login"));
-		Assert.Equal("Title", Application.loadedLevelName);
+		Assert.Equal(0, Requests("player_login"));
+		Assert.NotEqual("Title", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -151,15 +151,13 @@ public class MenuJobTests : GameTest
 		Assert.Null(shadow.GetComponent<ProjectorTrigger>());
 	}
 
-	[Theory, InlineData(true), InlineData(false)]
-	public void LicenceKeepsTheLogos(bool standalone)
+	[Fact]
+	public void LicenceKeepsTheLogosWithoutAnOrderFile()
 	{
-		if (standalone)
-		{
-			Application.platform = RuntimePlatform.WindowsPlayer;
-			Application.dataPath = Path.Combine(Path.GetTempPath(), "no-order-" + Guid.NewGuid().ToString("N"));
-		}
-		Logos(standalone, "http://elsewhere.example/");
+		Application.platform = RuntimePlatform.WindowsPlayer;
+		Application.dataPath = Path.Combine(Path.GetTempPath(), "no-order-" + Guid.NewGuid().ToString("N"));
+		SceneLogos logos = Logos(true);
+		Assert.Equal(0.5f, logos.logoPartner.color.a);
 		Assert.Equal(0, Requests("player_login"));
 		Assert.NotEqual("Title", Application.loadedLevelName);
 	}

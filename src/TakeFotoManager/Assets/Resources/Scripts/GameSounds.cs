@@ -130,9 +130,9 @@ using System.Collections;
 		}
 		public void  _TimeReset (MessageTimeReset msg){
 			
+			player.StopAll();
 			player.Play("resetWarp", .9f);
 			player.Play("reverseBray", .9f);
-			player.StopAll();
 			
 			ticking=false;
 			tickingAudioSource.Stop();
