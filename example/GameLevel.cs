@@ -308,13 +308,13 @@ public static class GameLevel
 		comboDebug.taco = tacoPrefab.transform;
 
 		// Switches: a door (and a button that toggles it), a two-donkey bridge, a cannon pad
-		door = Door("Door", new Vector3(-8, 1.5f, 8), new Vector3(3, 3, 0.3f), Vector3.zero, new Vector3(-8, 4.5f, 8), Vector3.zero).gameObject;
+		door = Door("Door", new Vector3(-8, 1.5f, 8), new Vector3(3, 3, 0.3f), Vector3.zero, new Vector3(0, 3, 0), Vector3.zero).gameObject;
 		SwitchTriggerStay switchTrigger = Switch("DoorSwitch", new Vector3(-5, 0, 4), 1, EnumTriggerTypes.Door, door);
 		readout = Readout("DoorReadout", switchTrigger, bulb);
 		SwitchTriggerEnter gateButton = Zone("GateButton", new Vector3(-11, 0, 4), new Vector3(1.5f, 1, 1.5f)).AddComponent<SwitchTriggerEnter>();
 		gateButton.targetObjects = new[] { door };
 		gateButton.oneShot = true;
-		GameObject bridge = Door("Bridge", new Vector3(-10, 0.1f, 22), new Vector3(4, 0.2f, 2), new Vector3(0, 0, 80), new Vector3(-10, 0.1f, 22), Vector3.zero).gameObject;
+		GameObject bridge = Door("Bridge", new Vector3(-10, 0.1f, 22), new Vector3(4, 0.2f, 2), new Vector3(0, 0, 80), Vector3.zero, Vector3.zero).gameObject;
 		SwitchTriggerStay bridgeTrigger = Switch("BridgeSwitch", new Vector3(-5, 0, 12), 2, EnumTriggerTypes.Bridge, bridge);
 		Readout("BridgeReadout", bridgeTrigger, bulb);
 		GameObject cannon = Zone("Cannon", new Vector3(8, 0, 2), new Vector3(1.5f, 1, 1.5f));

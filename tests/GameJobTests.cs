@@ -35,6 +35,15 @@ public class GameJobTests : GameTest
 		Press("Jump");
 		Engine.Run(0.3f);
 		Assert.True(Donkey.position.y > ground + 1, "jump: " + Donkey.position);
+		// after a recentre the camera still frames to the side the donkey steers
+		Engine.Run(2.5f);
+		Press("Center Cam");
+		Engine.Run(1f);
+		Input.SetAxis("Horizontal", 1);
+		Engine.Run(0.5f);
+		Input.SetAxis("Horizontal", 0);
+		float x = GameLevel.mainCamera.WorldToViewportPoint(Donkey.position).x;
+		Assert.True(Mathf.Abs(x - 0.5f) > 0.03f, "framed off centre: " + x);
 	}
 
 	[Fact]
@@ -132,7 +141,7 @@ public class GameJobTests : GameTest
 		Engine.Run(0.4f);
 		Input.SetAxis("Vertical", 0);
 		Engine.Run(2f);
-		Assert.Equal(closed.y + 3, GameLevel.door.transform.position.y, 2);
+		Assert.True(Vector3.Distance(closed + new Vector3(0, 3, 0), GameLevel.door.transform.position) < 0.01f, "opened by its offset: " + GameLevel.door.transform.position);
 		Assert.Equal("1/1", GameLevel.readout.GetComponent<TextMesh>().text);
 	}
 

@@ -49,6 +49,12 @@ public class GameJobTests2 : GameTest
 		Assert.Contains(Engine.Live<TextEvent>(), e => e.textMesh.text == "10x Eat Combo!");
 	}
 
+	class TimerFinishedCount : MonoBehaviour
+	{
+		public int count;
+		public void _TimerFinished(MessageTimerFinished msg) { count++; }
+	}
+
 	[Fact]
 	public void Job10_GameOver()
 	{
@@ -60,9 +66,12 @@ public class GameJobTests2 : GameTest
 		Assert.Equal("0:13", Text("TimerText"));
 		Assert.Equal(0.9f, Find<Transform>("BarFill").localScale.y, 3);
 		Assert.True(needle.position.x > needleStart, "the needle follows the playback time");
+		TimerFinishedCount finished = new GameObject("Count").AddComponent<TimerFinishedCount>();
+		Messenger.use.Listen("gameplay", finished);
 		Timer.use.currentTime = Timer.use.timeLimit - 0.2f;
 		Engine.Run(0.5f);
 		Assert.Equal("0:00", Text("TimerText"));
+		Assert.Equal(1, finished.count);
 		PlaybackManager.use.playbackTime = PlaybackManager.use.autoResetTimer;
 		Engine.Run(0.5f);
 		Assert.True(GameOver.isGameOver);
@@ -329,7 +338,7 @@ public class GameJobTests2 : GameTest
 				Animation anim = donkey.AddComponent<Animation>();
 				foreach (string n in donkeyClips) anim.AddClip(new AnimationClip { name = n, length = 0.6f }, n);
 				if (type == typeof(DonkeyControlsOld)) donkey.AddComponent<DonkeyAnimations>();
-				if (type == typeof(DonkeyControls2)) donkey.AddComponent<DonkeyActionsOld>();
+				if (type == typeof(DonkeyControls2)) { donkey.AddComponent<DonkeyActionsOld>(); donkey.AddComponent<PlaybackRecorder>(); }
 				Component c = donkey.AddComponent(type);
 				if (c is DonkeyControls2 c2) { c2.maxSpeedGround = 6; c2.maxSpeedAir = 3; }
 				if (c is DonkeyControlsMouse m) { m.maxSpeed = 6; m.mimicTransform = new GameObject("Cursor") { transform = { position = new Vector3(0, 0, 20) } }.transform; }
@@ -341,6 +350,18 @@ public class GameJobTests2 : GameTest
 			Engine.Run(1f);
 			Assert.True(donkey.transform.position.z > start.z + 1, type.Name + " moves forward: " + start + " -> " + donkey.transform.position);
 			Assert.True(donkey.transform.position.y < 0.5f, type.Name + " stays on the ground: " + donkey.transform.position);
+			if (type != typeof(DonkeyControls2)) continue;
+			// a press is one kick, in a frame with two fixed steps or with none
+			PlaybackRecorder recorder = donkey.GetComponent<PlaybackRecorder>();
+			int kicks = 0;
+			foreach (float frame in new[] { 0.05f, 0.001f })
+			{
+				Input.SetButton("Fire1", true);
+				Engine.Step(frame);
+				Input.SetButton("Fire1", false);
+				Engine.Run(0.1f);
+				Assert.Equal(++kicks, recorder.playbackData.actionData.Cast<ActionDataPoint>().Count(a => a.action == "Kick"));
+			}
 		}
 	}
 

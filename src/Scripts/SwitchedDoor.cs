@@ -89,7 +89,7 @@ public class SwitchedDoor : MonoBehaviour {
 			destination = transform.parent.TransformPoint( Vector3.Lerp( closedPosition, closedPosition + openPosition, t) );
 			rotation = transform.parent.rotation * Quaternion.Slerp( startRotation, endRotation, t );
 		}else{
-			destination = Vector3.Lerp( closedPosition, openPosition, t);
+			destination = Vector3.Lerp( closedPosition, closedPosition + openPosition, t);
 			rotation = Quaternion.Slerp( startRotation, endRotation, t );
 		}
 		

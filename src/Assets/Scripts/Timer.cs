@@ -37,6 +37,8 @@ public class Timer : MonoBehaviour
 	
 	public void Update () {
 		
+		if (isPaused) return;
+		
 		currentTime=currentTime+Time.deltaTime;
 		
 		if (currentTime>timeLimit) {

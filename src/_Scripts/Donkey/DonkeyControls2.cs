@@ -37,6 +37,7 @@ public class DonkeyControls2 : MonoBehaviour {
 	public float maxSpeedAir;
 
 	bool canJump=false,jumpComplete=false;
+	bool justPressedKick=false;
 
 	Vector3 moveDirection =Vector3.zero;
 	Vector3 airMove =Vector3.zero;
@@ -68,6 +69,7 @@ public class DonkeyControls2 : MonoBehaviour {
 	}
 	public void Update()
 	{	
+		if (Input.GetButtonDown ("Fire1")) justPressedKick=true;
 		if(PlaybackManager.use.playbackState!=EnumPlaybackStates.forward) return;
 		
 		DebugWatch.Begin("Controls");
@@ -168,8 +170,9 @@ public class DonkeyControls2 : MonoBehaviour {
 	public void FixedUpdate()
 	{
 		
-		if (Input.GetButtonDown ("Fire1"))
+		if (justPressedKick)
 		{
+			justPressedKick=false;
 			actionsC.StartCoroutine( actionsC.Kick() );
 			recorder.RecordAction("Kick");
 		}

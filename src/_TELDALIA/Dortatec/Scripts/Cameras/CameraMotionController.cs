@@ -96,8 +96,8 @@ public class CameraMotionController : MonoBehaviour
 		targetRotationAngle = 0.0f;
 		targetHeight = 0.0f;
 		
-		horizontalOffsetScale = 0.0f;
-		verticalOffsetScale = 0.0f;
+		horizontalOffsetScale = Mathf.Sin(camera.fieldOfView * Mathf.Deg2Rad) * distance * (1 - 2 * horizontalFramePadding);
+		verticalOffsetScale = Mathf.Sin(camera.fieldOfView * Mathf.Deg2Rad) * distance * (1 - 2 * verticalFramePadding);
 	}
 
 	public void CenterView()
