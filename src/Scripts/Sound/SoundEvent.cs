@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -22,7 +21,7 @@ public class SoundEvent
 
   public virtual bool CanBePlayed()
   {
-    if (this.simultaneousLimit == 0 || this.numberPlaying < this.simultaneousLimit && (double) Time.time > (double) this.nextAllowedPlay)
+    if (this.simultaneousLimit == 0 || this.numberPlaying < this.simultaneousLimit && Time.time > this.nextAllowedPlay)
       return true;
     return false;
   }
@@ -30,8 +29,8 @@ public class SoundEvent
   public virtual AudioClip GetClip()
   {
     if (this.clips.Length == 0)
-      return (AudioClip) null;
-    this.currentClip = this.clips[RuntimeServices.NormalizeArrayIndex((Array) this.clips, UnityEngine.Random.Range(0, this.clips.Length))];
+      return null;
+    this.currentClip = this.clips[UnityEngine.Random.Range(0, this.clips.Length)];
     return this.currentClip;
   }
 
@@ -44,7 +43,7 @@ public class SoundEvent
   public virtual void EndPlay()
   {
     this.numberPlaying = checked (this.numberPlaying - 1);
-    this.currentClip = (AudioClip) null;
+    this.currentClip = null;
   }
 
   public virtual void Main()

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 [AddComponentMenu("Sounds/Sound Player")]
@@ -26,74 +24,56 @@ public class SoundPlayer : MonoBehaviour
 
   public virtual void Awake()
   {
-    SoundEvent[] sounds1 = this.sounds;
-    int num2 = (int) sounds1.Length;
-    int index = 0;
-    for (; index < num2; index = checked (index + 1))
-      this.lookup[(object) sounds1[index].name] = (object) sounds1[index];
+    foreach (SoundEvent sound in this.sounds)
+      this.lookup[sound.name] = sound;
   }
 
   public virtual void Play(string name)
   {
-    SoundPlayer soundPlayer = this;
-    SoundPlayer self_ = this;
-    ((MonoBehaviour) soundPlayer).StartCoroutine(self_.PlayInternal(name, !(bool) this.defaultAudioSource ? ((Component) this).transform : ((Component) this.defaultAudioSource).transform, Vector3.zero, this.defaultVolume));
+    this.StartCoroutine(this.PlayInternal(name, !(bool) this.defaultAudioSource ? this.transform : this.defaultAudioSource.transform, Vector3.zero, this.defaultVolume));
   }
 
   public virtual void Play(string name, float volume)
   {
-    SoundPlayer soundPlayer = this;
-    SoundPlayer self_ = this;
-    ((MonoBehaviour) soundPlayer).StartCoroutine(self_.PlayInternal(name, !(bool) this.defaultAudioSource ? ((Component) this).transform : ((Component) this.defaultAudioSource).transform, Vector3.zero, volume));
+    this.StartCoroutine(this.PlayInternal(name, !(bool) this.defaultAudioSource ? this.transform : this.defaultAudioSource.transform, Vector3.zero, volume));
   }
 
   public virtual void Play(string name, AudioSource source)
   {
-    SoundPlayer soundPlayer = this;
-    ((MonoBehaviour) this).StartCoroutine(soundPlayer.PlayInternal(name, ((Component) source).transform, Vector3.zero, this.defaultVolume));
+    this.StartCoroutine(this.PlayInternal(name, source.transform, Vector3.zero, this.defaultVolume));
   }
 
   public virtual void Play(string name, AudioSource source, float volume)
   {
-    SoundPlayer soundPlayer = this;
-    ((MonoBehaviour) this).StartCoroutine(soundPlayer.PlayInternal(name, ((Component) source).transform, Vector3.zero, volume));
+    this.StartCoroutine(this.PlayInternal(name, source.transform, Vector3.zero, volume));
   }
 
   public virtual void Play(string name, Transform transform)
   {
-    SoundPlayer soundPlayer = this;
-    ((MonoBehaviour) this).StartCoroutine(soundPlayer.PlayInternal(name, transform, Vector3.zero, this.defaultVolume));
+    this.StartCoroutine(this.PlayInternal(name, transform, Vector3.zero, this.defaultVolume));
   }
 
   public virtual void Play(string name, Transform transform, float volume)
   {
-    SoundPlayer soundPlayer = this;
-    ((MonoBehaviour) this).StartCoroutine(soundPlayer.PlayInternal(name, transform, Vector3.zero, volume));
+    this.StartCoroutine(this.PlayInternal(name, transform, Vector3.zero, volume));
   }
 
   public virtual void Play(string name, Vector3 position)
   {
-    SoundPlayer soundPlayer = this;
-    ((MonoBehaviour) this).StartCoroutine(soundPlayer.PlayInternal(name, (Transform) null, position, this.defaultVolume));
+    this.StartCoroutine(this.PlayInternal(name, null, position, this.defaultVolume));
   }
 
   public virtual void Play(string name, Vector3 position, float volume)
   {
-    SoundPlayer soundPlayer = this;
-    ((MonoBehaviour) this).StartCoroutine(soundPlayer.PlayInternal(name, (Transform) null, position, volume));
+    this.StartCoroutine(this.PlayInternal(name, null, position, volume));
   }
 
   public virtual void StopAll()
   {
-    IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object)this.currentlyPlaying);
-    while (enumerator.MoveNext())
+    foreach (AudioSource current in this.currentlyPlaying)
     {
-      AudioSource current = (AudioSource) RuntimeServices.Coerce(enumerator.Current, typeof (AudioSource));
       if ((bool) current)
-      {
         current.Stop();
-        UnityRuntimeServices.Update(enumerator, (object) current);
-      }
     }
   }
 
@@ -101,10 +81,10 @@ public class SoundPlayer : MonoBehaviour
   {
     if (Global.instance.muteSound)
       yield break;
-    SoundEvent soundEvent = (SoundEvent) RuntimeServices.Coerce(this.lookup[(object) name], typeof (SoundEvent));
+    SoundEvent soundEvent = (SoundEvent) this.lookup[name];
     if (soundEvent == null)
     {
-      Debug.LogWarning((object) RuntimeServices.op_Addition("Sound Player tried to play an unknown event: ", name), (UnityEngine.Object) this);
+      Debug.LogWarning("Sound Player tried to play an unknown event: " + name, this);
       yield break;
     }
     if (!soundEvent.CanBePlayed())
@@ -115,9 +95,9 @@ public class SoundPlayer : MonoBehaviour
     soundEvent.BeginPlay();
     this.numberPlaying = checked (this.numberPlaying + 1);
     if ((bool) transform)
-      ((MonoBehaviour) this).StartCoroutine(this.PlayOneShot(transform, clip, volume));
+      this.StartCoroutine(this.PlayOneShot(transform, clip, volume));
     else
-      ((MonoBehaviour) this).StartCoroutine(this.PlayClipAtPoint(clip, position, volume));
+      this.StartCoroutine(this.PlayClipAtPoint(clip, position, volume));
     yield return new WaitForSeconds(clip.length);
     soundEvent.EndPlay();
     this.numberPlaying = checked (this.numberPlaying - 1);
@@ -131,10 +111,10 @@ public class SoundPlayer : MonoBehaviour
     source.clip = clip;
     source.volume = volume;
     source.Play();
-    this.currentlyPlaying.Add((object) source);
+    this.currentlyPlaying.Add(source);
     yield return new WaitForSeconds(clip.length);
-    this.currentlyPlaying.Remove((object) source);
-    UnityEngine.Object.Destroy((UnityEngine.Object) soundObject);
+    this.currentlyPlaying.Remove(source);
+    UnityEngine.Object.Destroy(soundObject);
   }
 
   private IEnumerator PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
@@ -145,10 +125,10 @@ public class SoundPlayer : MonoBehaviour
     source.clip = clip;
     source.volume = volume;
     source.Play();
-    this.currentlyPlaying.Add((object) source);
+    this.currentlyPlaying.Add(source);
     yield return new WaitForSeconds(clip.length);
-    this.currentlyPlaying.Remove((object) source);
-    UnityEngine.Object.Destroy((UnityEngine.Object) soundObject);
+    this.currentlyPlaying.Remove(source);
+    UnityEngine.Object.Destroy(soundObject);
   }
 
   public virtual void Main()
