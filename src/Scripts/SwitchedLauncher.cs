@@ -40,10 +40,10 @@ public class SwitchedLauncher : MonoBehaviour {
 		GameObject localDonkey = GameObject.FindWithTag("Donkey");
 		
 		// The local "Donkey" is the named playback copy, get it.
-		float z = transform.localEulerAngles.y + 90;
-		Vector3 temp = localDonkey.transform.localEulerAngles;					
-		temp.y = z;											
-		localDonkey.transform.localEulerAngles = temp;	
+		float yaw = transform.localEulerAngles.y + 90;
+		Vector3 angles = localDonkey.transform.localEulerAngles;					
+		angles.y = yaw;											
+		localDonkey.transform.localEulerAngles = angles;	
 		
 		// Play animations and sounds
 		GameSounds.instance.StartCoroutine( GameSounds.instance.DonkeyScream(transform.position) );

@@ -13,7 +13,7 @@ public class ComboDebug : MonoBehaviour
   public virtual void Update()
   {
     if (debug && Input.GetKeyDown("t"))
-      UnityEngine.Object.Instantiate((UnityEngine.Object) this.taco, ((Component) this).transform.position, ((Component) this).transform.localRotation);
+      UnityEngine.Object.Instantiate(this.taco, this.transform.position, this.transform.localRotation);
   }
 
   public virtual void Main()

@@ -18,13 +18,13 @@ public class DonkeyAnimations : MonoBehaviour
 
   public virtual void Awake()
   {
-    this.anim = (Animation) ((Component) this).GetComponentInChildren(typeof (Animation));
-    this.trans = ((Component) this.anim).transform;
+    this.anim = (Animation) this.GetComponentInChildren(typeof (Animation));
+    this.trans = this.anim.transform;
   }
 
   public virtual void Start()
   {
-    this.donkey = (Donkey) ((Component) this).GetComponent(typeof (Donkey));
+    this.donkey = (Donkey) this.GetComponent(typeof (Donkey));
     this.anim["idle"].layer = 0;
     this.anim["idle"].wrapMode = WrapMode.Loop;
     this.anim["run"].layer = 0;
@@ -78,37 +78,37 @@ public class DonkeyAnimations : MonoBehaviour
 
   public virtual void BlendJumpDescent(float distanceFallen)
   {
-    float num1 = 1f;
-    float num2 = 5f;
-    if ((double) distanceFallen < (double) num1)
+    float minDistance = 1f;
+    float maxDistance = 5f;
+    if (distanceFallen < minDistance)
       this.anim.CrossFade("jump-descent", 0.1f);
-    else if ((double) distanceFallen > (double) num2)
+    else if (distanceFallen > maxDistance)
     {
       this.anim.CrossFade("jump-flailingDescent", 0.1f);
     }
     else
     {
-      float num3 = Helpers.RemapRange(distanceFallen, num1, num2, 0.0f, 1f);
-      this.anim.Blend("jump-descent", 1f - num3, 0.1f);
-      this.anim.Blend("jump-flailingDescent", num3, 0.1f);
+      float weight = Helpers.RemapRange(distanceFallen, minDistance, maxDistance, 0.0f, 1f);
+      this.anim.Blend("jump-descent", 1f - weight, 0.1f);
+      this.anim.Blend("jump-flailingDescent", weight, 0.1f);
     }
   }
 
   public virtual void BlendJumpLanding(float distanceFallen)
   {
-    float num1 = 2f;
-    float num2 = 10f;
-    if ((double) distanceFallen < (double) num1)
+    float minDistance = 2f;
+    float maxDistance = 10f;
+    if (distanceFallen < minDistance)
       this.anim.CrossFade("jump-landing", 0.1f);
-    else if ((double) distanceFallen > (double) num2)
+    else if (distanceFallen > maxDistance)
     {
       this.anim.CrossFade("jump-hardLanding", 0.1f);
     }
     else
     {
-      float num3 = Helpers.RemapRange(distanceFallen, num1, num2, 0.0f, 1f);
-      this.anim.Blend("jump-landing", 1f - num3, 0.1f);
-      this.anim.Blend("jump-hardLanding", num3, 0.1f);
+      float weight = Helpers.RemapRange(distanceFallen, minDistance, maxDistance, 0.0f, 1f);
+      this.anim.Blend("jump-landing", 1f - weight, 0.1f);
+      this.anim.Blend("jump-hardLanding", weight, 0.1f);
       this.anim.SyncLayer(this.anim["jump-landing"].layer);
     }
   }

@@ -14,11 +14,11 @@ public class LorvezaHelper : MonoBehaviour
     configurableJoint.configuredInWorldSpace = true;
   }
 
-  public static void PinObjects(GameObject obj, GameObject obj2)
+  public static void PinObjects(GameObject obj, GameObject connected)
   {
     ConfigurableJoint configurableJoint = (ConfigurableJoint) obj.AddComponent(typeof (ConfigurableJoint));
     ConfigurableJointMotion jointMotion = ConfigurableJointMotion.Locked;
-    configurableJoint.connectedBody = obj2.rigidbody;
+    configurableJoint.connectedBody = connected.rigidbody;
     configurableJoint.xMotion = jointMotion;
     configurableJoint.yMotion = jointMotion;
     configurableJoint.zMotion = jointMotion;
@@ -29,11 +29,11 @@ public class LorvezaHelper : MonoBehaviour
     configurableJoint.configuredInWorldSpace = true;
   }
 
-  public static void PinObjectsFree(GameObject obj, GameObject obj2)
+  public static void PinObjectsFree(GameObject obj, GameObject connected)
   {
     ConfigurableJoint configurableJoint = (ConfigurableJoint) obj.AddComponent(typeof (ConfigurableJoint));
     ConfigurableJointMotion jointMotion = ConfigurableJointMotion.Locked;
-    configurableJoint.connectedBody = obj2.rigidbody;
+    configurableJoint.connectedBody = connected.rigidbody;
     configurableJoint.xMotion = jointMotion;
     configurableJoint.yMotion = jointMotion;
     configurableJoint.zMotion = jointMotion;

@@ -108,8 +108,7 @@ public class RaptorController : MonoBehaviour
 		
 		//keep the raptor on the z = 0 plane
 		if(Mathf.Abs(transform.position.z) > 0.1f){
-			float newZ;
-			transformC.position = (newZ = 0.0f) * Vector3.forward + (transformC.position - Vector3.forward * transformC.position.z);
+			transformC.position = 0.0f * Vector3.forward + (transformC.position - Vector3.forward * transformC.position.z);
 		}
 	}
 	

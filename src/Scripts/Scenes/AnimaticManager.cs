@@ -92,9 +92,8 @@ public class AnimaticManager : MonoBehaviour
 			slide.material.color = fadedColor;
 			yield return null;
 		}
-		float fadeEnd = alphaDest;
 		Color endColor = slide.material.color;
-		endColor.a = fadeEnd;
+		endColor.a = alphaDest;
 		slide.material.color = endColor;
 	}
 }

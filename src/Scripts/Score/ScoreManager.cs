@@ -233,7 +233,7 @@ public class ScoreManager : MonoBehaviour
 	{
 		if (records[recordType] == null)
 		{
-			records.Add(recordType, (float)0);
+			records.Add(recordType, 0f);
 		}
 
 		float record = (float)records[recordType];
@@ -241,7 +241,7 @@ public class ScoreManager : MonoBehaviour
 	}
 	public void AddToRecord(string recordType)
 	{
-		AddToRecord(recordType, (float)1);
+		AddToRecord(recordType, 1f);
 	}
 	public void Score_ComboDone(ScoreCombo combo)
 	{
@@ -264,8 +264,7 @@ public class ScoreManager : MonoBehaviour
 	private DataScoreEvent ScoreEvent(string type, string variant, int points, Vector3 position)
 	{
 		points = (int)(points * scoreUniversalMultiply);
-		DataScoreEvent scoreEvent = scoreKeeper.ScoreEvent(type, variant, points, position);
-		return scoreEvent;
+		return scoreKeeper.ScoreEvent(type, variant, points, position);
 	}
 
 	private void CalculateBonuses()

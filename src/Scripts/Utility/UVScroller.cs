@@ -17,7 +17,7 @@ public class UVScroller : MonoBehaviour
   public virtual void Start()
   {
     if (!targetRenderer)
-      targetRenderer = ((Component) this).renderer;
+      targetRenderer = this.renderer;
     this.targetMaterial = this.targetRenderer.materials[RuntimeServices.NormalizeArrayIndex((Array) this.targetRenderer.materials, this.targetMaterialIndex)];
   }
 
