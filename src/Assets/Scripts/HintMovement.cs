@@ -41,8 +41,7 @@ public class HintMovement : MonoBehaviour
 		GUI.skin=skin;
 
 		Color c = GUI.color;
-		float a = fade;
-		c.a=a;
+		c.a=fade;
 		GUI.color=c;
 
 		GUILayout.BeginArea(rect,"Movement","window");

@@ -53,16 +53,15 @@ public class Timer : MonoBehaviour
 			
 			foreach (Renderer timerVis in barVis) {
 
-				float m1 = Helpers.PercentInRange(timeLimit-currentTime,10f,1f);
-				float m2 = 0.5f*m1;
+				float percent = Helpers.PercentInRange(timeLimit-currentTime,10f,1f);
+				float pulseScale = 0.5f*percent;
 
-				float mm = (Mathf.Sin(timeLimit-currentTime*Mathf.PI*2)+1)/2;
+				float pulse = (Mathf.Sin(timeLimit-currentTime*Mathf.PI*2)+1)/2;
 
-				float oldYscale = timerVis.gameObject.transform.localScale.y;
 				Vector3 scale = timerVis.gameObject.transform.localScale;
-				scale.y = 0.9f + (1 * mm * m2);
+				scale.y = 0.9f + (1 * pulse * pulseScale);
 				timerVis.gameObject.transform.localScale = scale;
-				timerVis.material.color = Color.Lerp(Color.white,Color.red,mm);
+				timerVis.material.color = Color.Lerp(Color.white,Color.red,pulse);
 			}
 			
 		}

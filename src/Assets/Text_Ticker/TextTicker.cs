@@ -34,18 +34,18 @@ public class TextTicker : MonoBehaviour {
 		var alphaInterval = 1.0f / (float)(maximumEvents-eventsBeforeFade+1);
 
 		for(var i=0; i < events.Count; i++){
-			TextEvent @event = (TextEvent)events[i];
+			TextEvent textEvent = (TextEvent)events[i];
 			// calculate maximum alpha
 			if(i < eventsBeforeFade){
-				@event.maximumAlpha = 1;
+				textEvent.maximumAlpha = 1;
 			} else {
-				@event.maximumAlpha = alphaInterval * (maximumEvents-i);
+				textEvent.maximumAlpha = alphaInterval * (maximumEvents-i);
 			}
 			// update the target position
 			if(tickerAnchor == TextTickerAnchor.BottomCenter){
-				@event.targetPosition = startPosition + Vector3.up * verticalOffset * i;
+				textEvent.targetPosition = startPosition + Vector3.up * verticalOffset * i;
 			}else if(tickerAnchor == TextTickerAnchor.TopCenter){
-				@event.targetPosition = startPosition + Vector3.down * verticalOffset * i;
+				textEvent.targetPosition = startPosition + Vector3.down * verticalOffset * i;
 			}else{
 				Debug.LogError(tickerAnchor + " not supported yet. :(");
 			}
@@ -57,14 +57,14 @@ public class TextTicker : MonoBehaviour {
 	}
 	
 	public void NewTextEvent(string text){
-		TextEvent @event = (TextEvent)Instantiate(textEventPrefab, startPosition, Quaternion.identity);
-		@event.textMesh.text = text;
-		events.Insert(0, @event);
+		TextEvent textEvent = (TextEvent)Instantiate(textEventPrefab, startPosition, Quaternion.identity);
+		textEvent.textMesh.text = text;
+		events.Insert(0, textEvent);
 		UpdateEvents();
 	}
 	
-	public void EventDied(TextEvent @event) {
-		events.Remove(@event);
-		Destroy(@event.gameObject);
+	public void EventDied(TextEvent textEvent) {
+		events.Remove(textEvent);
+		Destroy(textEvent.gameObject);
 	}
 }

@@ -43,8 +43,8 @@ public class ComboDisplay : MonoBehaviour
         bounceAmount += Time.deltaTime*bounceSpeed;
         bounceAmount = Mathf.Clamp01(bounceAmount);
 
-        float zValue = Mathfx.Bounce(bounceAmount)*bounceMultiplier;
-        transformCache.localScale = initialScale + zValue*Vector3.one;
+        float bounce = Mathfx.Bounce(bounceAmount)*bounceMultiplier;
+        transformCache.localScale = initialScale + bounce*Vector3.one;
 
         textMesh.text = string.Format("x{0}", combo.currentCombo);
     }

@@ -42,7 +42,6 @@ public class Timeline : MonoBehaviour
 
         if (timeToReset < 8.5f)
         {
-            float percent = Helpers.PercentInRange(timeToReset, 10, 1);
             float quarterSin = (Mathf.Sin((timeToReset * Mathf.PI * 2.5f)) + 1) / 3;
             background.gameObject.renderer.material.color = Color.Lerp(Color.white, Color.red, quarterSin);
         }
@@ -98,11 +97,11 @@ public class Timeline : MonoBehaviour
         Transform spawn = (Transform)Instantiate(icon.prefab, spawnPos, Quaternion.identity);
         TimelineIcon tlIcon = new TimelineIcon(id, PlaybackManager.use.playbackTime, spawn);
         TimelineIcon toRemove = null;
-        foreach (TimelineIcon remainingIcons in timelineIcons)
+        foreach (TimelineIcon remainingIcon in timelineIcons)
         {
-            if (remainingIcons.uniqueID == id)
+            if (remainingIcon.uniqueID == id)
             {
-                toRemove = remainingIcons;
+                toRemove = remainingIcon;
                 break;
             }
         }

@@ -23,11 +23,11 @@ public class TimelineIconSprite : MonoBehaviour
     {
         if (!isAnimating)
             return;
-        var deltaTime = (Time.time - startTime)*berpSpeed;
-        var berpedTime = Mathfx.Berp(deltaTime);
+        var progress = (Time.time - startTime)*berpSpeed;
+        var berpedTime = Mathfx.Berp(progress);
         var newSize = berpedTime*size;
         sprite.SetSizeXY(newSize, newSize);
-        if (deltaTime > 1)
+        if (progress > 1)
         {
             isAnimating = false;
         }

@@ -48,7 +48,7 @@ public class DonkeyControlsOld : MonoBehaviour
 		anim = (DonkeyAnimations)GetComponent(typeof(DonkeyAnimations));
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
 		cam = (CameraMotionController)Camera.main.GetComponent(typeof(CameraMotionController));
-		actions = (DonkeyActions)GetComponent(typeof(DonkeyActions));;
+		actions = (DonkeyActions)GetComponent(typeof(DonkeyActions));
 		recorder = (PlaybackRecorder)GetComponent(typeof(PlaybackRecorder));
 		transformC = transform;
 		effects = (DonkeyEffects)GetComponent(typeof(DonkeyEffects));

@@ -8,9 +8,9 @@ public class TimeDataHolder
 	public ArrayList trackingData = new ArrayList();
 	public Transform prefab;
 	
-	public TimeDataHolder(ArrayList track, Transform pre)
+	public TimeDataHolder(ArrayList trackingData, Transform prefab)
 	{
-		trackingData = track;
-		prefab = pre;
+		this.trackingData = trackingData;
+		this.prefab = prefab;
 	}
 }

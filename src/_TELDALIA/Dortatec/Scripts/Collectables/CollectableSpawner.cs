@@ -20,16 +20,16 @@ public class CollectableSpawner : MonoBehaviour
     public void SpawnCollectables()
     {
         bool useOriginalIDStored = true;
-        int[] collectablesOriginalIDs = null;
+        int[] originalIDs = null;
 
         if (!collectableOriginalIDs.Contains(originalID))
         {
             useOriginalIDStored = false;
-            collectablesOriginalIDs = new int[spawnData.Length];
+            originalIDs = new int[spawnData.Length];
         }
         else
         {
-            collectablesOriginalIDs = (int[])collectableOriginalIDs[originalID];
+            originalIDs = (int[])collectableOriginalIDs[originalID];
         }
 
         GameObject collectablesGO = new GameObject("Collectables Holder");
@@ -49,11 +49,11 @@ public class CollectableSpawner : MonoBehaviour
 
             if (useOriginalIDStored)
             {
-                collectable.originalID = collectablesOriginalIDs[i];
+                collectable.originalID = originalIDs[i];
             }
             else
             {
-                collectablesOriginalIDs[i] = collectable.originalID;
+                originalIDs[i] = collectable.originalID;
             }
 
             SpawnedCollectable sc = (SpawnedCollectable)collectable.gameObject.AddComponent(typeof(SpawnedCollectable));
@@ -61,7 +61,7 @@ public class CollectableSpawner : MonoBehaviour
             sc.velocity = data.spawnForce;
         }
 
-        if (!useOriginalIDStored) collectableOriginalIDs.Add(originalID, collectablesOriginalIDs);
+        if (!useOriginalIDStored) collectableOriginalIDs.Add(originalID, originalIDs);
     }
 	
 	/*****************/

@@ -24,7 +24,7 @@ public class CollectableVisuals : MonoBehaviour
     {
         transformC = transform;
 		timeOffset = Random.Range(0, 2*Mathf.PI);
-        transformC.localEulerAngles = transformC.localEulerAngles = 
+        transformC.localEulerAngles = 
 			new Vector3(transformC.localEulerAngles.x, Random.Range(0.0f, 360.0f), transformC.localEulerAngles.z);
 
 		if(collectable.GetComponent(typeof(SpawnedCollectable)))
