@@ -118,23 +118,23 @@ public class Evvivan : MonoBehaviour
 	
 	public void SaveProfile()
 	{
-		MessageEvvivanSaveProfile msg = new MessageEvvivanSaveProfile(profile);
+		new MessageEvvivanSaveProfile(profile);
 
-		string bytes = string.Empty;
+		string data = string.Empty;
 		foreach (DictionaryEntry entry in profile.gameData)
 		{
-			bytes += entry.Key + "{|}" + entry.Value + "{*}";
+			data += entry.Key + "{|}" + entry.Value + "{*}";
 		}
 
 		EvvivanForm form = GetForm();
-		form.AddField("data", bytes);
+		form.AddField("data", data);
 
 		if (RecordKeeper.instance)
 		{
 			form.AddField("bestrecords", RecordKeeper.instance.SerializeRecords(EnumRecordScope.Global));
 		}
 
-		WWW sender = form.Submit("player_set_gamedata");
+		form.Submit("player_set_gamedata");
 	}
 	
 	public void SaveProfileWithoutYield()

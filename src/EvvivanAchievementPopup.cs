@@ -11,7 +11,7 @@ public class EvvivanAchievementPopup : MonoBehaviour
 	public string description;
 	public int points;
 
-	float a = 0;
+	float alpha = 0;
 	float offset = 0;
 
 	public IEnumerator Start()
@@ -21,18 +21,18 @@ public class EvvivanAchievementPopup : MonoBehaviour
 
 		yield return Global.instance.StartCoroutine(Global.instance.WaitForRealSeconds(offset / 3));
 
-		while (a < 1)
+		while (alpha < 1)
 		{
-			a += 2 * Global.realDeltaTime;
+			alpha += 2 * Global.realDeltaTime;
 			yield return null;
 		}
-		a = 1;
+		alpha = 1;
 
 		yield return Global.instance.StartCoroutine(Global.instance.WaitForRealSeconds(3));
 
-		while (a > 0)
+		while (alpha > 0)
 		{
-			a -= 2 * Global.realDeltaTime;
+			alpha -= 2 * Global.realDeltaTime;
 			yield return null;
 		}
 
@@ -45,7 +45,7 @@ public class EvvivanAchievementPopup : MonoBehaviour
 	{
 		GUI.matrix = Global.instance.guiMatrix;
 		GUI.skin = Evvivan.instance.evvivanSkin;
-		Color c = GUI.color; c.a = a; GUI.color = c;
+		Color c = GUI.color; c.a = alpha; GUI.color = c;
 
 		GUILayout.BeginArea(new Rect(250, 600 - offset * 130, 530, 140), "New Evvivan Achievement!", "achievement_window");
 		GUILayout.BeginHorizontal();

@@ -91,13 +91,13 @@ public class EvvivanAchievements : MonoBehaviour
 		string[] pieces = data.Split("|"[0]);
 		foreach (string piece in pieces)
 		{
-			string[] tmp = piece.Split(":"[0]);
-			if (tmp.Length == 2)
+			string[] pair = piece.Split(":"[0]);
+			if (pair.Length == 2)
 			{
-				int a = int.Parse(tmp[0], CultureInfo.InvariantCulture);
-				int b = int.Parse(tmp[1], CultureInfo.InvariantCulture);
+				int id = int.Parse(pair[0], CultureInfo.InvariantCulture);
+				int state = int.Parse(pair[1], CultureInfo.InvariantCulture);
 				
-				status[a] = b;
+				status[id] = state;
 			}
 		}
 		
@@ -107,9 +107,9 @@ public class EvvivanAchievements : MonoBehaviour
 	public string SaveAchievements()
 	{
 		string data = string.Empty;
-		foreach (int a in status.Keys)
+		foreach (int id in status.Keys)
 		{
-			data += a + ":" + status[a] + "|";
+			data += id + ":" + status[id] + "|";
 		}
 		if (data.Length == 0) return data;
 		return data.Substring(0, data.Length - 1);
