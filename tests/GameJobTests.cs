@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-8 in the example's game level: input through the stand-in, the game's own result checked.
+// The donkey's jobs in the example's game level: input through the stand-in, the game's own result checked.
 public class GameJobTests : GameTest
 {
 	public GameJobTests()
@@ -18,7 +18,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job01_Move()
+	public void Move()
 	{
 		Vector3 start = Donkey.position, cam = GameLevel.mainCamera.transform.position;
 		Input.SetAxis("Vertical", 1);
@@ -47,7 +47,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_Kick()
+	public void Kick()
 	{
 		Vector3 ball = GameLevel.ball.transform.position;
 		Place(2.7f, 0.3f);
@@ -66,7 +66,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_Break()
+	public void Break()
 	{
 		float crates = RecordKeeper.instance.GetValue("Total Crates Destroyed");
 		Place(0, 7);
@@ -83,7 +83,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_Collect()
+	public void Collect()
 	{
 		float eaten = RecordKeeper.instance.GetValue("Total Tacos Eaten");
 		Input.SetAxis("Vertical", 1);
@@ -99,7 +99,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_TimeTravel()
+	public void TimeTravel()
 	{
 		Input.SetAxis("Vertical", 1);
 		Engine.Run(1f);
@@ -116,7 +116,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_SpawnPoints()
+	public void SpawnPoints()
 	{
 		SpawnPoint first = GameLevel.spawnPoints[0], second = GameLevel.spawnPoints[1];
 		Place(6, 12);
@@ -133,7 +133,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_Switches()
+	public void Switches()
 	{
 		Vector3 closed = GameLevel.door.transform.position;
 		Place(-5, 2.5f);
@@ -146,7 +146,7 @@ public class GameJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Cannon()
+	public void Cannon()
 	{
 		Place(8, 2);
 		Engine.Run(0.5f);

@@ -37,7 +37,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_Logos()
+	public void LogosFadeAndAnUnlistedSiteGoesNoFurther()
 	{
 		SceneLogos logos = Logos(false, "http://elsewhere.example/");
 		Assert.True(logos.logoPartner.color.a <= 0 && logos.logoFlashbang.color.a <= 0);
@@ -47,7 +47,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_Login()
+	public void Login()
 	{
 		Portal.Player p = portal.Get(hash);
 		p.subscriber = true;
@@ -69,7 +69,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_Title()
+	public void Title()
 	{
 		StartGame();
 		Engine.streamProgress["Animatics"] = 0.5f;
@@ -89,7 +89,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_Animatic()
+	public void Animatic()
 	{
 		StartGame("Animatics");
 		TextMesh caption = Find<TextMesh>("Caption");
@@ -112,7 +112,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_PortalClient()
+	public void PortalClient()
 	{
 		portal.Get(hash).gameData = "_games_played{|}4{*}";
 		StartGame(Levels.game);
@@ -133,7 +133,7 @@ public class MenuJobTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_Quality()
+	public void Quality()
 	{
 		StartGame();
 		Click("Options/Credits", 2f);

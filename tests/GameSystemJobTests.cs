@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-17: 9-15 in the example's game level, 16-17 in the smallest levels that hold their parts; then the end of a game.
-public class GameJobTests2 : GameTest
+// The game's systems: most in the example's game level, the small parts and the older controllers in the smallest levels that hold them; then the end of a game.
+public class GameSystemJobTests : GameTest
 {
 	static void Walk(float seconds)
 	{
@@ -25,7 +25,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job09_ScoreAndCombos()
+	public void ScoreAndCombos()
 	{
 		StartGame(Levels.game);
 		Assert.Equal("0", Text("Score"));
@@ -56,7 +56,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job10_GameOver()
+	public void TimerEndsTheGame()
 	{
 		StartGame(Levels.game);
 		Transform needle = Find<Transform>("Needle");
@@ -84,7 +84,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job11_Hints()
+	public void Hints()
 	{
 		StartGame(Levels.game);
 		HashSet<string> seen = new HashSet<string>();
@@ -116,7 +116,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job12_Sandbox()
+	public void Sandbox()
 	{
 		StartGame();
 		Engine.Build(() => new GameObject("Sandbox").AddComponent<SandboxClick>());
@@ -141,7 +141,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job13_Raptors()
+	public void Raptors()
 	{
 		StartGame(Levels.game);
 		RaptorController[] raptors = Engine.Live<RaptorController>().ToArray();
@@ -171,7 +171,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job14_SoundsAndMusic()
+	public void SoundsAndMusic()
 	{
 		StartGame();
 		AudioSource intro = Find<IntroMusic>().audio;
@@ -201,7 +201,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job15_Compound()
+	public void Compound()
 	{
 		StartGame(Levels.game);
 		foreach (GameObject fence in GameLevel.compoundFences)
@@ -242,7 +242,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job16_SmallParts()
+	public void SmallParts()
 	{
 		Renderer water = null, shade = null;
 		GameObject dust = null, effect = null, sign = null, donkey = null;
@@ -320,7 +320,7 @@ public class GameJobTests2 : GameTest
 	}
 
 	[Fact]
-	public void Job17_OlderControllers()
+	public void OlderControllers()
 	{
 		foreach (Type type in new[] { typeof(DonkeyControls2), typeof(z_OldDonkeyControls), typeof(DonkeyControlsMouse), typeof(DonkeyControlsOld2), typeof(DonkeyControlsOld) })
 		{
