@@ -1,5 +1,4 @@
 // Plain stand-in for the Unity engine API that the game's scripts call; not the engine.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
