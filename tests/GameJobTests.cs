@@ -143,6 +143,17 @@ public class GameJobTests : GameTest
 		Engine.Run(2f);
 		Assert.True(Vector3.Distance(closed + new Vector3(0, 3, 0), GameLevel.door.transform.position) < 0.01f, "opened by its offset: " + GameLevel.door.transform.position);
 		Assert.Equal("1/1", GameLevel.readout.GetComponent<TextMesh>().text);
+		// a button for two: the donkey alone (its shadow's trigger is no donkey) is not enough; it and, after a time travel, its replay are
+		Find<SwitchTriggerEnter>().donkeysToTrigger = 2;
+		Place(-11, 4);
+		Engine.Run(0.5f);
+		Assert.True(Vector3.Distance(closed + new Vector3(0, 3, 0), GameLevel.door.transform.position) < 0.01f, "still open: " + GameLevel.door.transform.position);
+		Press("Reset");
+		Transform replay = Find<PlaybackPlayer>().transform;
+		for (int i = 0; i < 600 && Vector3.Distance(replay.position, new Vector3(-11, 0, 4)) > 0.5f; i++) Engine.Step();
+		Place(-11, 4);
+		Engine.Run(2f);
+		Assert.True(Vector3.Distance(closed, GameLevel.door.transform.position) < 0.01f, "closed again: " + GameLevel.door.transform.position);
 	}
 
 	[Fact]

@@ -15,8 +15,8 @@ public class SwitchTriggerEnter : MonoBehaviour {
 	bool triggered = false;
 	 int detectedDonkeys = 0;
 	
-	public void FixedUpdate(){
-		detectedDonkeys = 0;
+	public void OnTriggerExit(Collider col){
+		if(col.transform.root.gameObject.tag.Contains("Donkey") && col.transform.tag != "ProjectorTrigger") detectedDonkeys --;
 	}
 	
 	public void OnTriggerEnter(Collider col){
@@ -24,7 +24,7 @@ public class SwitchTriggerEnter : MonoBehaviour {
 		if (triggered) {return;}
 		
 		// if the trigger is entered by an element with a donkey tag
-		if(col.transform.root.gameObject.tag.Contains("Donkey")) {
+		if(col.transform.root.gameObject.tag.Contains("Donkey") && col.transform.tag != "ProjectorTrigger") {
 			detectedDonkeys ++;
 			// if we have enough donkeys in the trigger zone, activate targets
 			if (detectedDonkeys >= donkeysToTrigger) {ActivateTargets();}
