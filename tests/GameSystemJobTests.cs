@@ -47,6 +47,7 @@ public class GameSystemJobTests : GameTest
 		Assert.Equal("x0", Text("ComboCollect"));
 		Assert.Equal(" ", Text("ComboEat"));
 		Assert.Contains(Engine.Live<TextEvent>(), e => e.textMesh.text == "10x Eat Combo!");
+		Assert.Equal(5000, ScoreKeeper.instance.Bonus("pacifist").points);
 	}
 
 	class TimerFinishedCount : MonoBehaviour

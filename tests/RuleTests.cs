@@ -32,8 +32,8 @@ public class ScoringRules : GameTest
 		keeper.combos[0].Reset();
 		keeper.combos[1].Reset();
 		Assert.Equal(1000, keeper.ScoreEvent("collect", "taco", 1049).points);
-		Assert.Equal(26000, keeper.ScoreEvent("bonus", "big", 40000).points);
-		Assert.Equal(1000 + 1100 + 1100 + 1000 + 26000, keeper.scoresGame.total);
+		Assert.Equal(22400, keeper.ScoreEvent("bonus", "big", 40000).points);
+		Assert.Equal(1000 + 1100 + 1100 + 1000 + 22400, keeper.scoresGame.total);
 	}
 
 	[Fact]

@@ -152,7 +152,7 @@ public class ScoreKeeper : MonoBehaviour
       points /= this.normalize;
       points = checked (points * this.normalize);
       if (points > 18000)
-        points = checked ((int) (18000f + points * 0.2f));
+        points = checked ((int) (18000f + (points - 18000) * 0.2f));
     }
     DataScoreEvent dataScoreEvent = new DataScoreEvent(type, variant, points, scoreCombo == null ? 0 : scoreCombo.currentCombo, position, this.scoresLevel.time, this.scoresGame.time, this.levelID);
     this.scoresGame.AddEvent(dataScoreEvent);
@@ -172,16 +172,14 @@ public class ScoreKeeper : MonoBehaviour
       Debug.LogWarning("No bonus found: " + name);
       return null;
     }
-    this.Bonus(name, dataScoreBonus.points);
-    return null;
+    return this.Bonus(name, dataScoreBonus.points);
   }
 
   public virtual DataScoreEvent Bonus(string name, int points)
   {
     if (this.bonusesLookup[name] == null)
       Debug.LogWarning("Scoring an unknown bonus: " + name);
-    this.ScoreEvent("bonus", name, points, Vector3.zero);
-    return null;
+    return this.ScoreEvent("bonus", name, points, Vector3.zero);
   }
 
   public virtual void Update()
