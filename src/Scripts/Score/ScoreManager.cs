@@ -237,7 +237,7 @@ public class ScoreManager : MonoBehaviour
 		}
 
 		float record = (float)records[recordType];
-		records[recordType] = record + 1;
+		records[recordType] = record + value;
 	}
 	public void AddToRecord(string recordType)
 	{
