@@ -16,7 +16,7 @@ public class ScoreTextDisplay : MonoBehaviour
         if (ScoreKeeper.instance.scoresGame.total == 0)
             textMesh.text = "0";
         else
-            textMesh.text = string.Format("{0:0,0}", ScoreKeeper.instance.scoresGame.total);
+            textMesh.text = string.Format("{0:#,0}", ScoreKeeper.instance.scoresGame.total);
     }
 
     public void Main()
