@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -199,6 +200,27 @@ public class GameSystemJobTests : GameTest
 		Engine.Run(1f);
 		Press("Kick");
 		Assert.Equal(2, sounds.Count(s => s == "kickSwipe"));
+		// an event without clips plays nothing and breaks nothing
+		Global.use.muteSound = false;
+		Engine.Live<SoundPlayer>().SelectMany(p => p.sounds).First(e => e.name == "kickSwipe").clips = new AudioClip[0];
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		Press("Kick");
+		Console.SetOut(console);
+		Assert.DoesNotContain("ERROR", log.ToString());
+		// the song fades out, and the volume is kept for the next one
+		music.volume = 0.5f;
+		MusicManager.instance.StartCoroutine(MusicManager.instance.StopSong());
+		Engine.Run(1f);
+		Assert.False(music.isPlaying);
+		Assert.Equal(0.5f, music.volume);
+		// the animatic's music starts after a moment, unless muted meanwhile
+		Engine.LoadLevel("Animatics");
+		Engine.Step();
+		Global.use.muteMusic = true;
+		Engine.Run(1.5f);
+		Assert.False(Find<AnimaticMusic>().audio.isPlaying);
 	}
 
 	[Fact]

@@ -92,6 +92,8 @@ public class SoundPlayer : MonoBehaviour
     if (!(this.numberPlaying < this.maxSoundsPlaying))
       yield break;
     AudioClip clip = soundEvent.GetClip();
+    if (clip == null)
+      yield break;
     soundEvent.BeginPlay();
     this.numberPlaying = checked (this.numberPlaying + 1);
     if ((bool) transform)

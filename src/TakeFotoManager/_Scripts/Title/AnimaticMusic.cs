@@ -22,7 +22,7 @@ public class AnimaticMusic : MonoBehaviour {
 		lastMuteMusic=Global.use.muteMusic;
 		if(!Global.use.muteMusic){
 			yield return new WaitForSeconds(1.1f);
-			audio.Play();
+			if(!Global.use.muteMusic && !audio.isPlaying) audio.Play();
 		}
 	}
 	

@@ -44,7 +44,7 @@ public class MusicManager : MonoBehaviour {
 		}
 		
 		audioC.Stop();
-		audioC.volume = 1.0f;
+		audioC.volume = origVol;
 	}
 	
 }
