@@ -104,7 +104,11 @@ public class GameSystemJobTests : GameTest
 		Engine.Run(2f);
 		Assert.Equal(time, Timer.use.currentTime);
 		Assert.DoesNotContain("Time Travel Donkeys", seen);
-		Press("Reset");
+		// held down a while, the button starts one fade-out, not one a frame
+		Input.SetButton("Reset", true);
+		for (int i = 0; i < 20; i++) Engine.Step();
+		Input.SetButton("Reset", false);
+		Assert.Contains("Time Travel", GUI.shown);
 		Play(2.5f, seen);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Timer.use.currentTime > time);

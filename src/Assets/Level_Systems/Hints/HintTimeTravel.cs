@@ -53,7 +53,8 @@ public class HintTimeTravel : MonoBehaviour{
 
     public IEnumerator FadeOut(){
 
-        if(!isDone) isDone = true;
+        if(isDone) yield break;
+        isDone = true;
         while(fade > 0f){
             fade -= Global.realDeltaTime;
             yield return 0;
