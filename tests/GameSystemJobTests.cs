@@ -377,6 +377,21 @@ public class GameSystemJobTests : GameTest
 			Engine.Run(1f);
 			Assert.True(donkey.transform.position.z > start.z + 1, type.Name + " moves forward: " + start + " -> " + donkey.transform.position);
 			Assert.True(donkey.transform.position.y < 0.5f, type.Name + " stays on the ground: " + donkey.transform.position);
+			if (type == typeof(z_OldDonkeyControls))
+			{
+				// a jump, and a jump pressed again right after landing waits for the jump delay
+				donkey.GetComponent<z_OldDonkeyControls>().jumpDelay = 3;
+				Input.SetAxis("Vertical", 0);
+				donkey.transform.position = Vector3.zero;
+				Engine.Run(0.5f);
+				Press("Jump");
+				Engine.Run(0.2f);
+				Assert.True(donkey.transform.position.y > 0.5f, "jumped: " + donkey.transform.position);
+				Engine.Run(1.3f);
+				Press("Jump");
+				Engine.Run(0.2f);
+				Assert.True(donkey.transform.position.y < 0.1f, "not yet again: " + donkey.transform.position);
+			}
 			if (type != typeof(DonkeyControls2)) continue;
 			// a press is one kick, in a frame with two fixed steps or with none
 			PlaybackRecorder recorder = donkey.GetComponent<PlaybackRecorder>();

@@ -86,7 +86,7 @@ public class z_OldDonkeyControls : MonoBehaviour {
 			airForce=Vector3.zero;
 
 			//jump
-			if (Input.GetButtonDown("Jump"))
+			if (Input.GetButtonDown("Jump") && canJump)
 			{
 				moveDirection=Vector3.zero;
 				masterVelocity.y=jumpBurst;
