@@ -297,7 +297,7 @@ public class GameSystemJobTests : GameTest
 			SpawnPointActivationEffect e = (effect = new GameObject("Effect")).AddComponent<SpawnPointActivationEffect>();
 			e.movementSpeed = 0.05f; e.rotateSpeed = 5; e.deathTimer = 1;
 			sign = new GameObject("Sign") { transform = { position = new Vector3(3, 2, 0) } };
-			sign.AddComponent<SetConfigurableJointAnchor>().configJoint = sign.AddComponent<ConfigurableJoint>();
+			sign.AddComponent<SetConfigurableJointAnchor>().configJoint = new GameObject("Post") { transform = { position = new Vector3(1, 2, 0) } }.AddComponent<ConfigurableJoint>();
 			Box("ShadeZone", new Vector3(8, 0, 0), new Vector3(2, 2, 2), true).tag = "ProjectorTrigger";
 			shade = Box("Shade", new Vector3(0, 0.3f, 0), Vector3.one * 0.5f, true).AddComponent<Renderer>();
 			shade.gameObject.AddComponent<Rigidbody>().isKinematic = true;
@@ -316,7 +316,8 @@ public class GameSystemJobTests : GameTest
 		ticker.Add("second");
 		Engine.Run(0.5f);
 		Assert.True(Screen.lockCursor);
-		Assert.Equal(new Vector3(3, 2, 0), sign.GetComponent<ConfigurableJoint>().anchor);
+		// the joint's anchor is in its own space: the sign's spot, seen from the post
+		Assert.Equal(new Vector3(2, 0, 0), sign.GetComponent<SetConfigurableJointAnchor>().configJoint.anchor);
 		Assert.Equal(0.25f, water.material.mainTextureOffset.x, 2);
 		Assert.True(effect.transform.position.y > 1, "the effect rises: " + effect.transform.position);
 		// the mouse at the screen's right edge: the cursor lies on the donkey's plane, at most 5 away

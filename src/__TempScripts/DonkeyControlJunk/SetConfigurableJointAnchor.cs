@@ -7,7 +7,7 @@ public class SetConfigurableJointAnchor : MonoBehaviour {
 	
 	public void Start () {
 
-		configJoint.anchor = transform.position;
+		configJoint.anchor = configJoint.transform.InverseTransformPoint(transform.position);
 		Debug.Log ( transform.position );
 
 	}
