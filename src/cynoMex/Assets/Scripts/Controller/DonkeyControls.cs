@@ -123,7 +123,7 @@ public class DonkeyControls : MonoBehaviour {
 		if( activePlatform && 
 			Physics.CheckCapsule(
 				transformC.position,
-				transformC.position - Vector3.one * 0.2f,
+				transformC.position - Vector3.up * 0.2f,
 				controller.radius * 0.5f, 
 				layersGround)
 				) isGrounded = true;
